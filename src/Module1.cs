@@ -57,56 +57,56 @@ internal unsafe partial class Module1
 [FixedAddressValueType] internal static void* lockCookie;
 [FixedAddressValueType] internal static int lockDepth;
 
-[DllImport("", EntryPoint = "_CreateFrameInfo@4", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringInit(std.p* p0, std.p* p1);
-[DllImport("", EntryPoint = "_TranslatorGuardHandler@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void StringDestroy(std.p* p0);
-[DllImport("", EntryPoint = "_TypeMatch@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern sbyte* StringCStr(std.p* p0);
-[DllImport("", EntryPoint = "_SetImageBase@4", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void delete(void* p0);
-[DllImport("", EntryPoint = "_SetThrowImageBase@4", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void DeleteArray(void* p0);
-[DllImport("", EntryPoint = "_WriteNCTBEntry@16", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.exception* ExceptionInit(std.exception* p0, std.exception* p1);
-[DllImport("", EntryPoint = "__CallCatchBlock2@28", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void ExceptionDestroy(std.exception* p0);
+[DllImport("msvcp90.dll", EntryPoint = "_CreateFrameInfo@4", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringInit(std.p* p0, std.p* p1);
+public static void StringDestroy(std.p* p0) { msvcp90.StringDestroy(p0); }
+public static sbyte* StringCStr(std.p* p0) { return msvcp90.StringCStr(p0); }
+public static void delete(void* p0) { msvcr90.delete(p0); }
+[DllImport("msvcr90.dll", EntryPoint = "_SetThrowImageBase@4", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void DeleteArray(void* p0);
+[DllImport("msvcr90.dll", EntryPoint = "_WriteNCTBEntry@16", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.exception* ExceptionInit(std.exception* p0, std.exception* p1);
+[DllImport("msvcr90.dll", EntryPoint = "__CallCatchBlock2@28", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void ExceptionDestroy(std.exception* p0);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool GetExecutionMode(TORREVIK_IP_P_t* p0);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool SetExecutionMode(TORREVIK_IP_P_t* p0, byte p1);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool GetSize(TORREVIK_IP_P_t* p0, byte* p1, ushort p2, ushort p3, ushort p4, byte p5);
-[DllImport("", EntryPoint = "_wcstombs_s", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int wcstombs_s(uint* p0, sbyte* p1, uint p2, char* p3, uint p4);
+[DllImport("msvcr90.dll", EntryPoint = "_wcstombs_s", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int wcstombs_s(uint* p0, sbyte* p1, uint p2, char* p3, uint p4);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool GetLen(TORREVIK_IP_P_t* p0);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool SetLen(TORREVIK_IP_P_t* p0, sbyte* p1);
-[DllImport("", EntryPoint = "_malloc", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void* malloc(uint p0);
-[DllImport("", EntryPoint = "_free", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void free(void* p0);
-[DllImport("", EntryPoint = "___CxxQueryExceptionSize@0", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __CxxQueryExceptionSize();
-[DllImport("", EntryPoint = "___CxxDetectRethrow@4", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __CxxDetectRethrow(void* p0);
-[DllImport("", EntryPoint = "___CxxUnregisterExceptionObject@8", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
-[DllImport("", EntryPoint = "___CxxExceptionFilter@16", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
-[DllImport("", EntryPoint = "___CxxRegisterExceptionObject@8", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __CxxRegisterExceptionObject(void* p0, void* p1);
+[DllImport("msvcr90.dll", EntryPoint = "_malloc", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void* malloc(uint p0);
+[DllImport("msvcr90.dll", EntryPoint = "_free", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void free(void* p0);
+[DllImport("msvcr90.dll", EntryPoint = "___CxxQueryExceptionSize@0", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __CxxQueryExceptionSize();
+[DllImport("msvcr90.dll", EntryPoint = "___CxxDetectRethrow@4", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __CxxDetectRethrow(void* p0);
+[DllImport("msvcr90.dll", EntryPoint = "___CxxUnregisterExceptionObject@8", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
+[DllImport("msvcr90.dll", EntryPoint = "___CxxExceptionFilter@16", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
+[DllImport("msvcr90.dll", EntryPoint = "___CxxRegisterExceptionObject@8", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __CxxRegisterExceptionObject(void* p0, void* p1);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] public static extern void* AllocateNative(uint p0);
-[DllImport("", EntryPoint = "_DeleteFileA@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 DeleteFileA(sbyte* p0);
-[DllImport("", EntryPoint = "_MessageBoxA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 MessageBoxA(HWND__* p0, sbyte* p1, sbyte* p2, uint p3);
-[DllImport("", EntryPoint = "_CreateInstance@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringInit(std.p* p0);
-[DllImport("", EntryPoint = "_CreateInstance@16", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringInit(std.p* p0, sbyte* p1);
-[DllImport("", EntryPoint = "_CreateFromProgIDW@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringCopy(std.p* p0, sbyte* p1);
-[DllImport("", EntryPoint = "_CreateFromProgID@12", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringCopy(std.p* p0, std.p* p1);
-[DllImport("", EntryPoint = "_lxw___E____ponent_new", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void* @new(uint p0);
-[DllImport("", EntryPoint = "_GetMessageA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 GetMessageA(tagMSG* p0, HWND__* p1, uint p2, uint p3);
-[DllImport("", EntryPoint = "_CloseHandle@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 CloseHandle(void* p0);
-[DllImport("", EntryPoint = "_DeleteCriticalSection@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
-[DllImport("", EntryPoint = "_connect@12", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 connect(uint p0, sockaddr* p1, __int32 p2);
-[DllImport("", EntryPoint = "_PostThreadMessageA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 PostThreadMessageA(uint p0, uint p1, uint p2, __int32 p3);
-[DllImport("", EntryPoint = "__CxxThrowException@8", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
-[DllImport("", EntryPoint = "_getaddrinfo@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 getaddrinfo(sbyte* p0, sbyte* p1, addrinfo* p2, addrinfo** p3);
-[DllImport("", EntryPoint = "__invalid_parameter_noinfo", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void _invalid_parameter_noinfo();
-[DllImport("", EntryPoint = "_socket@12", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern uint socket(__int32 p0, __int32 p1, __int32 p2);
-[DllImport("", EntryPoint = "_Sleep@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void Sleep(uint p0);
-[DllImport("", EntryPoint = "_PeekMessageA@20", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 PeekMessageA(tagMSG* p0, HWND__* p1, uint p2, uint p3, uint p4);
-[DllImport("", EntryPoint = "_InitializeCriticalSection@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void InitializeCriticalSection(_RTL_CRITICAL_SECTION* p0);
-[DllImport("", EntryPoint = "_closesocket@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 closesocket(uint p0);
-[DllImport("", EntryPoint = "_GetTickCount@0", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern uint GetTickCount();
-[DllImport("", EntryPoint = "_send@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 send(uint p0, sbyte* p1, __int32 p2, __int32 p3);
-[DllImport("", EntryPoint = "_CtorCopy@16", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.exception* ExceptionInit(std.exception* p0, sbyte** p1);
-[DllImport("", EntryPoint = "_Ctor@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.exception* ExceptionInit(std.exception* p0);
-[DllImport("", EntryPoint = "__gmtime64_s", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 _gmtime64_s(tm* p0, long* p1);
-[DllImport("", EntryPoint = "_GetFileVersionInfoA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 GetFileVersionInfoA(sbyte* p0, uint p1, uint p2, void* p3);
-[DllImport("", EntryPoint = "_GetMenu@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern HMENU__ * GetMenu(HWND__* p0);
-[DllImport("", EntryPoint = "_GetFileVersionInfoSizeA@8", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern uint GetFileVersionInfoSizeA(sbyte* p0, uint* p1);
-[DllImport("", EntryPoint = "_GetMenuItemInfoA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 GetMenuItemInfoA(HMENU__* p0, uint p1, __int32 p2, tagMENUITEMINFOA* p3);
+[DllImport("kernel32.dll", EntryPoint = "_DeleteFileA@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 DeleteFileA(sbyte* p0);
+[DllImport("user32.dll", EntryPoint = "_MessageBoxA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 MessageBoxA(HWND__* p0, sbyte* p1, sbyte* p2, uint p3);
+[DllImport("msvcp90.dll", EntryPoint = "_CreateInstance@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringInit(std.p* p0);
+public static std.p* StringInit(std.p* p0, sbyte* p1) { return msvcp90.StringInit(p0, p1); }
+[DllImport("msvcp90.dll", EntryPoint = "_CreateFromProgIDW@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringCopy(std.p* p0, sbyte* p1);
+[DllImport("msvcp90.dll", EntryPoint = "_CreateFromProgID@12", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringCopy(std.p* p0, std.p* p1);
+public static void* @new(uint p0) { return msvcr90.@new(p0); }
+public static __int32 GetMessageA(tagMSG* p0, HWND__* p1, uint p2, uint p3) { return user32.GetMessageA(p0, p1, p2, p3); }
+[DllImport("kernel32.dll", EntryPoint = "_CloseHandle@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 CloseHandle(void* p0);
+[DllImport("kernel32.dll", EntryPoint = "_DeleteCriticalSection@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
+public static __int32 connect(uint p0, sockaddr* p1, __int32 p2) { return ws2_32.connect(p0, p1, p2); }
+public static __int32 PostThreadMessageA(uint p0, uint p1, uint p2, nint p3) { return user32.PostThreadMessageA(p0, p1, p2, p3); }
+[DllImport("msvcr90.dll", EntryPoint = "__CxxThrowException@8", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+public static __int32 getaddrinfo(sbyte* p0, sbyte* p1, addrinfo* p2, addrinfo** p3) { return ws2_32.getaddrinfo(p0, p1, p2, p3); }
+[DllImport("msvcr90.dll", EntryPoint = "__invalid_parameter_noinfo", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void _invalid_parameter_noinfo();
+public static uint socket(__int32 p0, __int32 p1, __int32 p2) { return ws2_32.socket(p0, p1, p2); }
+public static void Sleep(uint p0) { kernel32.Sleep(p0); }
+[DllImport("user32.dll", EntryPoint = "_PeekMessageA@20", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 PeekMessageA(tagMSG* p0, HWND__* p1, uint p2, uint p3, uint p4);
+[DllImport("kernel32.dll", EntryPoint = "_InitializeCriticalSection@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void InitializeCriticalSection(_RTL_CRITICAL_SECTION* p0);
+public static __int32 closesocket(uint p0) { return ws2_32.closesocket(p0); }
+public static uint GetTickCount() { return kernel32.GetTickCount(); }
+public static __int32 send(uint p0, sbyte* p1, __int32 p2, __int32 p3) { return ws2_32.send(p0, p1, p2, p3); }
+[DllImport("msvcr90.dll", EntryPoint = "_CtorCopy@16", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.exception* ExceptionInit(std.exception* p0, sbyte** p1);
+[DllImport("msvcr90.dll", EntryPoint = "_Ctor@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.exception* ExceptionInit(std.exception* p0);
+[DllImport("msvcr90.dll", EntryPoint = "__gmtime64_s", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 _gmtime64_s(tm* p0, long* p1);
+[DllImport("version.dll", EntryPoint = "_GetFileVersionInfoA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 GetFileVersionInfoA(sbyte* p0, uint p1, uint p2, void* p3);
+[DllImport("user32.dll", EntryPoint = "_GetMenu@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern HMENU__ * GetMenu(HWND__* p0);
+[DllImport("version.dll", EntryPoint = "_GetFileVersionInfoSizeA@8", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern uint GetFileVersionInfoSizeA(sbyte* p0, uint* p1);
+[DllImport("user32.dll", EntryPoint = "_GetMenuItemInfoA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 GetMenuItemInfoA(HMENU__* p0, uint p1, __int32 p2, tagMENUITEMINFOA* p3);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] public static extern TORREVIK_IP_P_t* SetAboutText(TORREVIK_IP_P_t* p0);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool ExtModulesCheck(TORREVIK_IP_P_t* p0);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool FindDSparam(TORREVIK_IP_P_t* p0);
@@ -124,24 +124,24 @@ internal unsafe partial class Module1
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool FindServoEnc(TORREVIK_IP_P_t* p0);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool FindEnc1(TORREVIK_IP_P_t* p0);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] [return:MarshalAs(UnmanagedType.U1)] public static extern bool FindEnc2(TORREVIK_IP_P_t* p0);
-[DllImport("", EntryPoint = "_VerQueryValueA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 VerQueryValueA(void* p0, sbyte* p1, void** p2, uint* p3);
-[DllImport("", EntryPoint = "_GetMenuItemCount@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 GetMenuItemCount(HMENU__* p0);
-[DllImport("", EntryPoint = "_InsertMenuA@20", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 InsertMenuA(HMENU__* p0, uint p1, uint p2, uint p3, sbyte* p4);
+[DllImport("version.dll", EntryPoint = "_VerQueryValueA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 VerQueryValueA(void* p0, sbyte* p1, void** p2, uint* p3);
+[DllImport("user32.dll", EntryPoint = "_GetMenuItemCount@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 GetMenuItemCount(HMENU__* p0);
+[DllImport("user32.dll", EntryPoint = "_InsertMenuA@20", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 InsertMenuA(HMENU__* p0, uint p1, uint p2, uint p3, sbyte* p4);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] public static extern void* _getFiberPtrId();
-[DllImport("", EntryPoint = "__amsg_exit", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void _amsg_exit(__int32 p0);
+[DllImport("msvcr90.dll", EntryPoint = "__amsg_exit", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void _amsg_exit(__int32 p0);
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] public static extern void __security_init_cookie();
-[DllImport("", EntryPoint = "___std_terminate", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void terminate();
-[DllImport("", EntryPoint = "__encode_pointer", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void* _encode_pointer(void* p0);
-[DllImport("", EntryPoint = "__decode_pointer", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void* _decode_pointer(void* p0);
-[DllImport("", EntryPoint = "__encoded_null", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void* _encoded_null();
+[DllImport("msvcr90.dll", EntryPoint = "___std_terminate", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void terminate();
+public static void* _encode_pointer(void* p0) { return msvcr90._encode_pointer(p0); }
+public static void* _decode_pointer(void* p0) { return msvcr90._decode_pointer(p0); }
+[DllImport("msvcr90.dll", EntryPoint = "__encoded_null", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void* _encoded_null();
 
-[DllImport("", EntryPoint = "#3508", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void ReportLoadFailure(String p0, System.Exception p1);
-[DllImport("", EntryPoint = "#3503", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void ReportLoadFailure(String p0);
-[DllImport("", EntryPoint = "#61744", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void ReportLoadAbort();
-[DllImport("", EntryPoint = "#6010", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void ReportNestedFailure(System.Exception p0, System.Exception p1);
-[DllImport("", EntryPoint = "#3607", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void RegisterUnloadHandler(System.EventHandler p0);
-[DllImport("", EntryPoint = "#4237", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void _cexit();
-[DllImport("", EntryPoint = "#62388", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+public static void ReportLoadFailure(String p0, System.Exception p1) { msvcm90.ReportLoadFailure(p0, p1); }
+[DllImport("msvcm90.dll", EntryPoint = "#3503", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void ReportLoadFailure(String p0);
+[DllImport("msvcm90.dll", EntryPoint = "#61744", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void ReportLoadAbort();
+public static void ReportNestedFailure(System.Exception p0, System.Exception p1) { msvcm90.ReportNestedFailure(p0, p1); }
+public static void RegisterUnloadHandler(System.EventHandler p0) { msvcm90.RegisterUnloadHandler(p0); }
+[DllImport("msvcm90.dll", EntryPoint = "#4237", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void _cexit();
+[DllImport("msvcm90.dll", EntryPoint = "#62388", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 #pragma warning restore 626
 
 internal static sbyte* LogicErrorWhat(std.logic_error* @this) { var __ret = StringCStr((std.p*)((byte*)(@this)+0xc)); return __ret; }
@@ -287,7 +287,7 @@ internal static void DiagPoll(TORREVIK_Diag_t* torrevik_diag, uint32_t dwTime)
             // follows a successful connect.
             msg = (diagThreadMsg_t*)@new(8);
             *(int*)(msg) = 2;
-            PostThreadMessageA(*(uint32_t*)(torrevik_diag), 1024, 0, (int)msg);
+            PostThreadMessageA(*(uint32_t*)(torrevik_diag), 1024, 0, (nint)msg);
             torrevik_diag->dwLastCommTime = dwTime;
         }
     }
@@ -295,7 +295,7 @@ internal static void DiagPoll(TORREVIK_Diag_t* torrevik_diag, uint32_t dwTime)
     {
         msg = (diagThreadMsg_t*)@new(8);
         *(int*)(msg) = 3;
-        PostThreadMessageA(*(uint32_t*)(torrevik_diag), 1024, 0, (int)msg);
+        PostThreadMessageA(*(uint32_t*)(torrevik_diag), 1024, 0, (nint)msg);
         torrevik_diag->dwLastCommTime = dwTime;
     }
 }
