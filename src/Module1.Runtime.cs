@@ -14,8 +14,8 @@ internal unsafe partial class Module1
     [FixedAddressValueType] internal static uint __native_dllmain_reason = uint.MaxValue;
     [FixedAddressValueType] internal static uint __native_vcclrit_reason = uint.MaxValue;
     [FixedAddressValueType] internal static uint vp;
-    [FixedAddressValueType] internal static delegate*<void>* vq;
-    [FixedAddressValueType] internal static delegate*<void>* vr;
+    [FixedAddressValueType] internal static void** vq;
+    [FixedAddressValueType] internal static void** vr;
 
     internal static bool aan() { return AppDomain.CurrentDomain.IsDefaultAppDomain(); }
 
@@ -61,11 +61,11 @@ internal unsafe partial class Module1
     /// <summary>
     /// Runs an exit list backwards, each entry a decoded function pointer, then frees it.
     /// </summary>
-    private static void RunExitList(ref delegate*<void>* begin, ref delegate*<void>* end)
+    private static void RunExitList(ref void** begin, ref void** end)
     {
         if (begin == null) return;
-        var first = (delegate*<void>*)_decode_pointer(begin);
-        var last = (delegate*<void>*)_decode_pointer(end);
+        var first = (void**)_decode_pointer(begin);
+        var last = (void**)_decode_pointer(end);
         while (--last >= first)
         {
             var function = (delegate*<void>)_decode_pointer(*last);

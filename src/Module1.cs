@@ -52,8 +52,8 @@ internal unsafe partial class Module1
 [FixedAddressValueType] internal static global::b.Progress.State initStageC;
 [FixedAddressValueType] internal static global::b.Progress.State initStageD;
 [FixedAddressValueType] internal static uint __exit_list_size_app_domain;
-[FixedAddressValueType] internal static delegate*<void>* __onexitbegin_app_domain;
-[FixedAddressValueType] internal static delegate*<void>* __onexitend_app_domain;
+[FixedAddressValueType] internal static void** __onexitbegin_app_domain;
+[FixedAddressValueType] internal static void** __onexitend_app_domain;
 [FixedAddressValueType] internal static void* lockCookie;
 [FixedAddressValueType] internal static int lockDepth;
 
@@ -742,14 +742,14 @@ internal static void LeaveLockScope() { lockDepth = lockDepth - 1; if (lockDepth
 internal static int _initatexit_m()
 {
     var result = 0;
-    { var flag = true; if (EnsureLockScope() == flag) { var handle = Marshal.AllocHGlobal(128); vq = (delegate*<void>*)(_encode_pointer(handle.ToPointer())); vr = vq; vp = 32; result = 1; } }
+    { var flag = true; if (EnsureLockScope() == flag) { var handle = Marshal.AllocHGlobal(128); vq = (void**)(_encode_pointer(handle.ToPointer())); vr = vq; vp = 32; result = 1; } }
     return result;
 }
 
 [DebuggerStepThrough]
 internal static int _initatexit_app_domain()
 {
-    { var flag = true; if (EnsureLockScope() == flag) { var handle = Marshal.AllocHGlobal(128); __onexitbegin_app_domain = (delegate*<void>*)(_encode_pointer(handle.ToPointer())); __onexitend_app_domain = __onexitbegin_app_domain; __exit_list_size_app_domain = 32; } }
+    { var flag = true; if (EnsureLockScope() == flag) { var handle = Marshal.AllocHGlobal(128); __onexitbegin_app_domain = (void**)(_encode_pointer(handle.ToPointer())); __onexitend_app_domain = __onexitbegin_app_domain; __exit_list_size_app_domain = 32; } }
     return 1;
 }
 

@@ -7,9 +7,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A zeroed 64 KiB status block in unmanaged memory, set as Module1.torrevik_ip while it lives.
+/// A zeroed 64 KiB status block in unmanaged memory, set as Module1.torrevik_ip. Blocks are never
+/// freed: the polling thread that Plugin.Init starts reads whichever block is current.
 /// </summary>
-internal sealed unsafe class ControllerBlock : IDisposable
+internal sealed unsafe class ControllerBlock
 {
     public readonly byte* ip;
 
@@ -19,8 +20,6 @@ internal sealed unsafe class ControllerBlock : IDisposable
         for (var i = 0; i < 65536; i++) ip[i] = 0;
         Module1.torrevik_ip = (TORREVIK_IP_P_t*)ip;
     }
-
-    public void Dispose() { Module1.torrevik_ip = null; Marshal.FreeHGlobal((IntPtr)ip); }
 
     /// <summary>
     /// A diag block as the start makes it: not connected, pointing at 127.0.0.1 and the port.

@@ -38,128 +38,120 @@ public unsafe class DiagnosticsTests
     [Fact]
     public void EnabledControllerSendsReportsAfterConnectEveryMinuteAndForLogMessages()
     {
-        using (var block = new ControllerBlock())
-        {
-            var listener = ControllerBlock.Listen();
-            var diag = ControllerBlock.NewDiag(ControllerBlock.PortOf(listener));
-            var diagAddress = (IntPtr)diag;
-            var thread = new Thread(() => Module1.MyThreadFunction((void*)diagAddress));
-            thread.Start();
-            diag->dwThreadId = (uint)thread.ManagedThreadId;
-            block.ip[42144] = 1;
-            block.ip[32913] = 1;
-            *(float*)(block.ip + 681) = 6400;
+        var block = new ControllerBlock();
+        var listener = ControllerBlock.Listen();
+        var diag = ControllerBlock.NewDiag(ControllerBlock.PortOf(listener));
+        var diagAddress = (IntPtr)diag;
+        var thread = new Thread(() => Module1.MyThreadFunction((void*)diagAddress));
+        thread.Start();
+        diag->dwThreadId = (uint)thread.ManagedThreadId;
+        block.ip[42144] = 1;
+        block.ip[32913] = 1;
+        *(float*)(block.ip + 681) = 6400;
 
-            Module1.DiagPoll(diag, 1000);
-            Assert.Equal(1, diag->torrevik_connect_success);
-            var client = listener.AcceptTcpClient();
-            var received = new StringBuilder();
-            Assert.Contains("<CPU_TEMP>25.0</CPU_TEMP>", ReadReports(client.GetStream(), received, 1));
+        Module1.DiagPoll(diag, 1000);
+        Assert.Equal(1, diag->torrevik_connect_success);
+        var client = listener.AcceptTcpClient();
+        var received = new StringBuilder();
+        Assert.Contains("<CPU_TEMP>25.0</CPU_TEMP>", ReadReports(client.GetStream(), received, 1));
 
-            *(float*)(block.ip + 681) = 7680;
-            Module1.DiagPoll(diag, 30000);
-            Module1.DiagPoll(diag, 61000);
-            Assert.Contains("<CPU_TEMP>30.0</CPU_TEMP>", ReadReports(client.GetStream(), received, 2));
+        *(float*)(block.ip + 681) = 7680;
+        Module1.DiagPoll(diag, 30000);
+        Module1.DiagPoll(diag, 61000);
+        Assert.Contains("<CPU_TEMP>30.0</CPU_TEMP>", ReadReports(client.GetStream(), received, 2));
 
-            var msg = (diagThreadMsg_t*)Module1.@new((uint)sizeof(diagThreadMsg_t));
-            msg->type = 0;
-            msg->text = (std.p*)Module1.@new(28);
-            fixed (byte* text = Encoding.ASCII.GetBytes("homing done\0")) Module1.StringInit(msg->text, (sbyte*)text);
-            Module1.PostThreadMessageA(diag->dwThreadId, 1024, 0, (nint)msg);
-            Assert.Contains("<LOG>homing done</LOG>", ReadReports(client.GetStream(), received, 3));
-            Assert.Equal(2, CountOf(received.ToString(), "<CPU_TEMP>"));
+        var msg = (diagThreadMsg_t*)Module1.@new((uint)sizeof(diagThreadMsg_t));
+        msg->type = 0;
+        msg->text = (std.p*)Module1.@new(28);
+        fixed (byte* text = Encoding.ASCII.GetBytes("homing done\0")) Module1.StringInit(msg->text, (sbyte*)text);
+        Module1.PostThreadMessageA(diag->dwThreadId, 1024, 0, (nint)msg);
+        Assert.Contains("<LOG>homing done</LOG>", ReadReports(client.GetStream(), received, 3));
+        Assert.Equal(2, CountOf(received.ToString(), "<CPU_TEMP>"));
 
-            Module1.PostThreadMessageA(diag->dwThreadId, 0x12, 0, 0);
-            Assert.True(thread.Join(5000));
-            client.Close();
-            listener.Stop();
-        }
+        Module1.PostThreadMessageA(diag->dwThreadId, 0x12, 0, 0);
+        Assert.True(thread.Join(5000));
+        client.Close();
+        listener.Stop();
     }
 
     [Fact]
     public void DiagnosticsReportScalesReadingsAndSkipsEmptyServoRecords()
     {
-        using (var block = new ControllerBlock())
-        {
-            var ip = block.ip;
-            *(float*)(ip + 673) = 6144;
-            *(ushort*)(ip + 661 + 2) = 2048;
-            *(ushort*)(ip + 669) = 4095;
-            ip[613 + 0] = 1;
-            ip[613 + 11] = 1;
-            ip[613 + 12] = 1;
-            ip[645 + 15] = 1;
-            var amp = ip + 1444 + 2 * 38;
-            amp[6] = 1;
-            *(sbyte*)(amp + 26) = -5;
-            amp[30] = 160;
-            amp[25] = 20;
-            amp[27] = 3;
-            *(ushort*)(amp + 28) = 700;
-            amp[31] = 80;
-            amp[32] = 96;
-            ip[1444 + 1 * 38 + 26] = 40;
+        var block = new ControllerBlock();
+        var ip = block.ip;
+        *(float*)(ip + 673) = 6144;
+        *(ushort*)(ip + 661 + 2) = 2048;
+        *(ushort*)(ip + 669) = 4095;
+        ip[613 + 0] = 1;
+        ip[613 + 11] = 1;
+        ip[613 + 12] = 1;
+        ip[645 + 15] = 1;
+        var amp = ip + 1444 + 2 * 38;
+        amp[6] = 1;
+        *(sbyte*)(amp + 26) = -5;
+        amp[30] = 160;
+        amp[25] = 20;
+        amp[27] = 3;
+        *(ushort*)(amp + 28) = 700;
+        amp[31] = 80;
+        amp[32] = 96;
+        ip[1444 + 1 * 38 + 26] = 40;
 
-            var xml = Report(x => Module1.WriteDiagnostics(null, x));
+        var xml = Report(x => Module1.WriteDiagnostics(null, x));
 
-            Assert.Equal("24.0", xml.ReadString("DIAGNOSTIC/VCC24"));
-            Assert.Equal("5.0", xml.ReadString("DIAGNOSTIC/ANALOG_IO/IN1"));
-            Assert.Equal("10.0", xml.ReadString("DIAGNOSTIC/ANALOG_IO/OUT0"));
-            Assert.Equal((1 | 1 << 11).ToString(), xml.ReadString("DIAGNOSTIC/DIGITAL_IO/IN"));
-            Assert.Equal(1 << 15, xml.ReadInt("DIAGNOSTIC/DIGITAL_IO/OUT"));
-            Assert.Null(xml.FindEntry("DIAGNOSTIC/SERVO_1"));
-            Assert.Equal("-5", xml.ReadString("DIAGNOSTIC/SERVO_2/TEMP"));
-            Assert.Equal(320.0, xml.ReadDouble("DIAGNOSTIC/SERVO_2/DC_V"));
-            Assert.Equal("2.50", xml.ReadString("DIAGNOSTIC/SERVO_2/PEAK_CURR"));
-            Assert.Equal("3", xml.ReadString("DIAGNOSTIC/SERVO_2/ENCERR"));
-            Assert.Equal("700", xml.ReadString("DIAGNOSTIC/SERVO_2/MAX_FERR"));
-            Assert.Equal("5.0", xml.ReadString("DIAGNOSTIC/SERVO_2/EXT5V"));
-            Assert.Equal("24.0", xml.ReadString("DIAGNOSTIC/SERVO_2/VCC24"));
-        }
+        Assert.Equal("24.0", xml.ReadString("DIAGNOSTIC/VCC24"));
+        Assert.Equal("5.0", xml.ReadString("DIAGNOSTIC/ANALOG_IO/IN1"));
+        Assert.Equal("10.0", xml.ReadString("DIAGNOSTIC/ANALOG_IO/OUT0"));
+        Assert.Equal((1 | 1 << 11).ToString(), xml.ReadString("DIAGNOSTIC/DIGITAL_IO/IN"));
+        Assert.Equal(1 << 15, xml.ReadInt("DIAGNOSTIC/DIGITAL_IO/OUT"));
+        Assert.Null(xml.FindEntry("DIAGNOSTIC/SERVO_1"));
+        Assert.Equal("-5", xml.ReadString("DIAGNOSTIC/SERVO_2/TEMP"));
+        Assert.Equal(320.0, xml.ReadDouble("DIAGNOSTIC/SERVO_2/DC_V"));
+        Assert.Equal("2.50", xml.ReadString("DIAGNOSTIC/SERVO_2/PEAK_CURR"));
+        Assert.Equal("3", xml.ReadString("DIAGNOSTIC/SERVO_2/ENCERR"));
+        Assert.Equal("700", xml.ReadString("DIAGNOSTIC/SERVO_2/MAX_FERR"));
+        Assert.Equal("5.0", xml.ReadString("DIAGNOSTIC/SERVO_2/EXT5V"));
+        Assert.Equal("24.0", xml.ReadString("DIAGNOSTIC/SERVO_2/VCC24"));
     }
 
     [Fact]
     public void AlarmAndLogReportsCarryTheStateAndTheMessage()
     {
-        using (var block = new ControllerBlock())
-        {
-            var ip = block.ip;
-            *(int*)(ip + 592) = 9;
-            *(int*)(ip + 921) = 4;
-            ip[0 * 98 + 5] = 1;
-            ip[2 * 98 + 5] = 7;
-            var str = stackalloc byte[28];
-            fixed (byte* chars = Encoding.ASCII.GetBytes("following error on the X axis\0"))
-                Module1.StringInit((std.p*)str, (sbyte*)chars);
+        var block = new ControllerBlock();
+        var ip = block.ip;
+        *(int*)(ip + 592) = 9;
+        *(int*)(ip + 921) = 4;
+        ip[0 * 98 + 5] = 1;
+        ip[2 * 98 + 5] = 7;
+        var str = stackalloc byte[28];
+        fixed (byte* chars = Encoding.ASCII.GetBytes("following error on the X axis\0"))
+            Module1.StringInit((std.p*)str, (sbyte*)chars);
 
-            var alarm = Report(x => Module1.WriteAlarm(null, x, (std.p*)str));
-            var log = Report(x => Module1.WriteLog(null, x, (std.p*)str));
-            Module1.StringDestroy((std.p*)str);
+        var alarm = Report(x => Module1.WriteAlarm(null, x, (std.p*)str));
+        var log = Report(x => Module1.WriteLog(null, x, (std.p*)str));
+        Module1.StringDestroy((std.p*)str);
 
-            Assert.Equal("9", alarm.ReadString("ALARM/FLAGS"));
-            Assert.Equal("4", alarm.ReadString("ALARM/ALARMSTATE"));
-            Assert.Equal("5", alarm.ReadString("ALARM/PID_FAULT"));
-            Assert.Equal("following error on the X axis", alarm.ReadString("ALARM/MESSAGE"));
-            Assert.Equal("following error on the X axis", log.ReadString("LOG"));
-        }
+        Assert.Equal("9", alarm.ReadString("ALARM/FLAGS"));
+        Assert.Equal("4", alarm.ReadString("ALARM/ALARMSTATE"));
+        Assert.Equal("5", alarm.ReadString("ALARM/PID_FAULT"));
+        Assert.Equal("following error on the X axis", alarm.ReadString("ALARM/MESSAGE"));
+        Assert.Equal("following error on the X axis", log.ReadString("LOG"));
     }
 
     [Fact]
     public void NoLinkIsTriedWhileAnEnableByteIsZero()
     {
-        using (var block = new ControllerBlock())
-        {
-            var listener = ControllerBlock.Listen();
-            var diag = ControllerBlock.NewDiag(ControllerBlock.PortOf(listener));
-            block.ip[42144] = 1;
+        var block = new ControllerBlock();
+        var listener = ControllerBlock.Listen();
+        var diag = ControllerBlock.NewDiag(ControllerBlock.PortOf(listener));
+        block.ip[42144] = 1;
 
-            Module1.DiagPoll(diag, 1000);
+        Module1.DiagPoll(diag, 1000);
 
-            Assert.Equal(0, diag->torrevik_connect_success);
-            Assert.Equal(-1, diag->s);
-            Assert.False(listener.Pending());
-            listener.Stop();
-        }
+        Assert.Equal(0, diag->torrevik_connect_success);
+        Assert.Equal(-1, diag->s);
+        Assert.False(listener.Pending());
+        listener.Stop();
     }
 
     [Fact]
@@ -177,22 +169,20 @@ public unsafe class DiagnosticsTests
     [Fact]
     public void SendAfterTheEnableByteIsClearedDropsTheLink()
     {
-        using (var block = new ControllerBlock())
-        {
-            var listener = ControllerBlock.Listen();
-            var diag = ControllerBlock.NewDiag(ControllerBlock.PortOf(listener));
-            Assert.True(Module1.xf(diag));
-            var client = listener.AcceptTcpClient();
-            var data = stackalloc sbyte[1];
+        var block = new ControllerBlock();
+        var listener = ControllerBlock.Listen();
+        var diag = ControllerBlock.NewDiag(ControllerBlock.PortOf(listener));
+        Assert.True(Module1.xf(diag));
+        var client = listener.AcceptTcpClient();
+        var data = stackalloc sbyte[1];
 
-            Assert.False(Module1.SendBuffer(diag, data, 1));
+        Assert.False(Module1.SendBuffer(diag, data, 1));
 
-            Assert.Equal(-1, diag->s);
-            Assert.Equal(0, diag->torrevik_connect_success);
-            client.GetStream().ReadTimeout = 5000;
-            Assert.Equal(0, client.GetStream().Read(new byte[1], 0, 1));
-            client.Close();
-            listener.Stop();
-        }
+        Assert.Equal(-1, diag->s);
+        Assert.Equal(0, diag->torrevik_connect_success);
+        client.GetStream().ReadTimeout = 5000;
+        Assert.Equal(0, client.GetStream().Read(new byte[1], 0, 1));
+        client.Close();
+        listener.Stop();
     }
 }

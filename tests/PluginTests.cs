@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Text;
+using TORREVIK_IP_P_plugin;
+using Xunit;
+
+public unsafe class PluginTests
+{
+    [Fact]
+    public void InitSendsAReportOfTheBlockThroughTheDiagnosticsThreads()
+    {
+        var block = new ControllerBlock();
+        block.ip[42144] = 1;
+        block.ip[32913] = 1;
+        *(float*)(block.ip + 677) = 1280;
+        var listener = ControllerBlock.Listen();
+
+        Plugin.Init((IntPtr)block.ip, "127.0.0.1", ControllerBlock.PortOf(listener).ToString());
+
+        var client = listener.AcceptTcpClient();
+        var stream = client.GetStream();
+        stream.ReadTimeout = 10000;
+        var received = new StringBuilder();
+        var buffer = new byte[4096];
+        while (!received.ToString().Contains("</TORREVIK>"))
+        {
+            var n = stream.Read(buffer, 0, buffer.Length);
+            Assert.True(n > 0);
+            received.Append(Encoding.ASCII.GetString(buffer, 0, n));
+        }
+        Assert.Contains("<VCC5>5.0</VCC5>", received.ToString());
+        block.ip[42144] = 0;
+        client.Close();
+        listener.Stop();
+    }
+
+    [Fact]
+    public void ProbeFinishedAppendsEachRecordToTheProbeFile()
+    {
+        const string path = "c:\\TORREVIK_IP_PROBE.txt";
+        File.Delete(path);
+
+        Plugin.ProbeFinished("X1.000 Y2.000\r\n");
+        Plugin.ProbeFinished("X3.000 Y4.000\r\n");
+
+        Assert.Equal("X1.000 Y2.000\r\nX3.000 Y4.000\r\n", File.ReadAllText(path));
+        File.Delete(path);
+    }
+
+    [Fact]
+    public void ModuleStartUpIsCountedAndUnloadRunsOnce()
+    {
+        var before = Module1.vf;
+        b.LanguageSupport languageSupport;
+        Module1.LanguageSupportInit(&languageSupport);
+
+        Module1.Initialize(&languageSupport);
+        Module1.LanguageSupportDestroy(&languageSupport);
+
+        Assert.Equal(1, Module1.domainReady);
+        Assert.Equal(before + 1, Module1.vf);
+        Module1.DomainUnload(null, EventArgs.Empty);
+        Assert.Equal(before, Module1.vf);
+        Module1.DomainUnload(null, EventArgs.Empty);
+        Assert.Equal(before, Module1.vf);
+    }
+}
