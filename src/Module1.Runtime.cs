@@ -26,7 +26,6 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void aaq()
     {
-        __native_startup_state = 1;
         __native_startup_state = 2;
         if (aan()) vc = true; else ve = true;
     }

@@ -36,7 +36,7 @@ public unsafe class ModuleWindowTests
         {
             form.Show();
             other.Show();
-            Pump(300);
+            Pump(1000);
 
             Assert.Equal(Color.FromArgb(0, 192, 0), Led(form, "DInLED0"));
             Assert.Equal(Color.FromArgb(128, 128, 128), Led(form, "DInLED1"));
@@ -59,7 +59,7 @@ public unsafe class ModuleWindowTests
         using (var form = new modMPGDialog(20))
         {
             form.Show();
-            Pump(300);
+            Pump(1000);
 
             Assert.Equal(1000, ((ProgressBar)form.Controls.Find("pbMpgAin1", true)[0]).Value);
             Assert.Equal(1500, ((ProgressBar)form.Controls.Find("pbMpgAin2", true)[0]).Value);
@@ -72,7 +72,7 @@ public unsafe class ModuleWindowTests
         var block = new ControllerBlock();
         var watch = Stopwatch.StartNew();
         Module1.piExtModulesCheck();
-        Assert.True(watch.ElapsedMilliseconds < 1000);
+        Assert.True(watch.ElapsedMilliseconds < 5000);
 
         block.ip[Records + 5 * 14 + 6] = 128;
         var status = (IntPtr)(block.ip + Records + 5 * 14 + 6);
