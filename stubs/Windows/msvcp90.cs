@@ -6,8 +6,6 @@ internal static unsafe class msvcp90
 {
     private const int BufSize = 16;
 
-    private static sbyte* Text(std.p* str) { var bx = (byte*)str + 4; return *(uint*)((byte*)str + 24) < BufSize ? (sbyte*)bx : *(sbyte**)bx; }
-
     public static std.p* StringInit(std.p* str, sbyte* text)
     {
         uint length = 0;
@@ -30,5 +28,5 @@ internal static unsafe class msvcp90
         *((byte*)str + 4) = 0;
     }
 
-    public static sbyte* StringCStr(std.p* str) { return Text(str); }
+    public static sbyte* StringCStr(std.p* str) { var bx = (byte*)str + 4; return *(uint*)((byte*)str + 24) < BufSize ? (sbyte*)bx : *(sbyte**)bx; }
 }
