@@ -7,7 +7,7 @@ using Xunit;
 
 public unsafe class DiagnosticsTests
 {
-    private static string ReadReports(NetworkStream stream, StringBuilder received, int count)
+    internal static string ReadReports(NetworkStream stream, StringBuilder received, int count)
     {
         stream.ReadTimeout = 10000;
         var buffer = new byte[4096];
@@ -35,7 +35,7 @@ public unsafe class DiagnosticsTests
     }
 
     [Fact]
-    public void EnabledControllerSendsReportsAfterConnectEveryMinuteAndForLogMessages()
+    public void EnabledControllerSendsReportsAfterConnectAndEveryMinute()
     {
         var block = new ControllerBlock();
         var listener = ControllerBlock.Listen();
@@ -58,13 +58,6 @@ public unsafe class DiagnosticsTests
         Module1.DiagPoll(diag, 30000);
         Module1.DiagPoll(diag, 61000);
         Assert.Contains("<CPU_TEMP>30.0</CPU_TEMP>", ReadReports(client.GetStream(), received, 2));
-
-        var msg = (diagThreadMsg_t*)Module1.@new((uint)sizeof(diagThreadMsg_t));
-        msg->type = 0;
-        msg->text = (std.p*)Module1.@new(28);
-        fixed (byte* text = Encoding.ASCII.GetBytes("homing done\0")) Module1.StringInit(msg->text, (sbyte*)text);
-        Module1.PostThreadMessageA(diag->dwThreadId, 1024, 0, (nint)msg);
-        Assert.Contains("<LOG>homing done</LOG>", ReadReports(client.GetStream(), received, 3));
         Assert.Equal(2, CountOf(received.ToString(), "<CPU_TEMP>"));
 
         Module1.PostThreadMessageA(diag->dwThreadId, 0x12, 0, 0);

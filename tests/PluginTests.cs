@@ -7,7 +7,7 @@ using Xunit;
 public unsafe class PluginTests
 {
     [Fact]
-    public void InitSendsAReportOfTheBlockThroughTheDiagnosticsThreads()
+    public void InitSendsAReportOfTheBlockAndAlarmAndLogSendTheirs()
     {
         var block = new ControllerBlock();
         block.ip[42144] = 1;
@@ -18,17 +18,16 @@ public unsafe class PluginTests
         Plugin.Init((IntPtr)block.ip, "127.0.0.1", ControllerBlock.PortOf(listener).ToString());
 
         var client = listener.AcceptTcpClient();
-        var stream = client.GetStream();
-        stream.ReadTimeout = 10000;
         var received = new StringBuilder();
-        var buffer = new byte[4096];
-        while (!received.ToString().Contains("</TORREVIK>"))
-        {
-            var n = stream.Read(buffer, 0, buffer.Length);
-            Assert.True(n > 0);
-            received.Append(Encoding.ASCII.GetString(buffer, 0, n));
-        }
-        Assert.Contains("<VCC5>5.0</VCC5>", received.ToString());
+        Assert.Contains("<VCC5>5.0</VCC5>", DiagnosticsTests.ReadReports(client.GetStream(), received, 1));
+
+        *(int*)(block.ip + 921) = 4;
+        Plugin.Alarm("spindle overload");
+        Plugin.Log("homing done");
+        var reports = DiagnosticsTests.ReadReports(client.GetStream(), received, 3);
+        Assert.Contains("<ALARMSTATE>4</ALARMSTATE>", reports);
+        Assert.Contains("<MESSAGE>spindle overload</MESSAGE>", reports);
+        Assert.Contains("<LOG>homing done</LOG>", reports);
         block.ip[42144] = 0;
         client.Close();
         listener.Stop();

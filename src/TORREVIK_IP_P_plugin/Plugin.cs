@@ -10,6 +10,11 @@ namespace TORREVIK_IP_P_plugin
 	public static unsafe class Plugin
 	{
 		/// <summary>
+		/// The diag block that Init makes; Log and Alarm post to its thread.
+		/// </summary>
+		private static TORREVIK_Diag_t* diag;
+
+		/// <summary>
 		/// Starts the module on the controller's status block: the module start-up, the diagnostics
 		/// thread and its polling thread, then the start-up check of the extension modules.
 		/// </summary>
@@ -21,7 +26,7 @@ namespace TORREVIK_IP_P_plugin
 			Module1.Initialize(&languageSupport);
 			Module1.LanguageSupportDestroy(&languageSupport);
 
-			var diag = (TORREVIK_Diag_t*)Module1.@new((uint)sizeof(TORREVIK_Diag_t));
+			diag = (TORREVIK_Diag_t*)Module1.@new((uint)sizeof(TORREVIK_Diag_t));
 			*diag = default(TORREVIK_Diag_t);
 			diag->s = -1;
 			diag->server = (sbyte*)Marshal.StringToHGlobalAnsi(diagServer);
@@ -43,6 +48,31 @@ namespace TORREVIK_IP_P_plugin
 			var proberec = Marshal.StringToHGlobalAnsi(record);
 			Module1.PI_PROBEFINISHED((sbyte*)proberec);
 			Marshal.FreeHGlobal(proberec);
+		}
+
+		/// <summary>
+		/// Sends a log line to the diagnostics server.
+		/// </summary>
+		public static void Log(string text) { Post(0, text); }
+
+		/// <summary>
+		/// Sends an alarm with the controller's alarm state to the diagnostics server.
+		/// </summary>
+		public static void Alarm(string message) { Post(1, message); }
+
+		/// <summary>
+		/// Posts a message of the type with its text as a std::string to the diagnostics thread,
+		/// which frees both.
+		/// </summary>
+		private static void Post(int type, string text)
+		{
+			var msg = (diagThreadMsg_t*)Module1.@new((uint)sizeof(diagThreadMsg_t));
+			msg->type = type;
+			msg->text = (std.p*)Module1.@new(28);
+			var chars = Marshal.StringToHGlobalAnsi(text);
+			Module1.StringInit(msg->text, (sbyte*)chars);
+			Marshal.FreeHGlobal(chars);
+			Module1.PostThreadMessageA(diag->dwThreadId, 1024, 0, (nint)msg);
 		}
 	}
 }
