@@ -31,11 +31,10 @@ namespace TORREVIK_IP_P_plugin
 			diag->s = -1;
 			diag->server = (sbyte*)Marshal.StringToHGlobalAnsi(diagServer);
 			diag->port = (sbyte*)Marshal.StringToHGlobalAnsi(diagPort);
-			var diagAddress = (IntPtr)diag;
-			var diagThread = new Thread(() => Module1.MyThreadFunction((void*)diagAddress)) { IsBackground = true };
+			var diagThread = new Thread(() => Module1.MyThreadFunction(diag)) { IsBackground = true };
 			diagThread.Start();
 			diag->dwThreadId = (uint)diagThread.ManagedThreadId;
-			new Thread(() => { while (true) { Module1.DiagPoll((TORREVIK_Diag_t*)diagAddress, Module1.GetTickCount()); Module1.Sleep(100); } }) { IsBackground = true }.Start();
+			new Thread(() => { while (true) { Module1.DiagPoll(diag, Module1.GetTickCount()); Module1.Sleep(100); } }) { IsBackground = true }.Start();
 
 			Module1.piExtModulesCheck();
 		}
