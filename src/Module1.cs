@@ -569,7 +569,7 @@ internal static double abs(double _X) { var __ret = global::System.Math.Abs(_X);
 internal static void piExtModulesCheck()
 {
     var ip = (byte*)(torrevik_ip);
-    var bootDialog = new TORREVIK_IP_P_plugin.BootDialog();
+    using var bootDialog = new TORREVIK_IP_P_plugin.BootDialog();
     var pending = 0;
     for (var i = 0; i < 16; i++)
     {
@@ -599,8 +599,8 @@ internal static void PI_PROBEFINISHED(sbyte* proberec)
     // kept. Bytes are written as given, with no separator added.
     if (global::System.IO.File.Exists(path)) stream = new global::System.IO.FileStream(path, global::System.IO.FileMode.Append);
     else stream = new global::System.IO.FileStream(path, global::System.IO.FileMode.Create);
-    stream.Write(data, 0, length);
-    stream.Close();
+    try { stream.Write(data, 0, length); }
+    finally { stream.Close(); }
 }
 
 internal static bool IsLoadReasonValid() { return (__native_dllmain_reason == uint.MaxValue) || (__native_vcclrit_reason != uint.MaxValue) || (__native_dllmain_reason != 1 && __native_dllmain_reason != 0); }

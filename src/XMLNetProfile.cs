@@ -54,18 +54,19 @@ public bool Save() {
     XmlException e = null;
 
     try {
-        // ASCII encoding: characters outside ASCII are written as character references or lost,
-        // depending on the writer.
-        xtw = new XmlTextWriter( profileFileSpec, Encoding.ASCII );
+        // UTF-8, so that every character of a string value is kept; ASCII files read the same.
+        xtw = new XmlTextWriter( profileFileSpec, Encoding.UTF8 );
         xtw.Formatting = Formatting.Indented;
         profileDocument.WriteContentTo( xtw );
-        // Close is skipped when WriteContentTo throws, and IO errors are not caught here.
-        xtw.Close();
+        // IO errors are not caught here.
     }
     catch( XmlException tempLoc_e ) {
         e = tempLoc_e;
         MessageBox.Show( "Warning - " + e.Message, "XMLNetProfile" );
         retval = false;
+    }
+    finally {
+        if( xtw != null ) xtw.Close();
     }
 
     return retval;

@@ -56,18 +56,19 @@ public class XMLNetTCP
     XmlException e = null;
     try
     {
-        // The writer is closed only on success, so a failed save leaves the file handle open until
-        // it is collected.
-        writer = new XmlTextWriter(this.profileFileSpec, System.Text.Encoding.ASCII);
+        writer = new XmlTextWriter(this.profileFileSpec, System.Text.Encoding.UTF8);
         writer.Formatting = Formatting.Indented;
         this.profileDocument.WriteContentTo(writer);
-        writer.Close();
     }
     catch (XmlException e1)
     {
         e = e1;
         MessageBox.Show("Warning - " + e.Message, "XMLNetProfile");
         success = false;
+    }
+    finally
+    {
+        if (writer != null) writer.Close();
     }
     return success;
     }

@@ -63,6 +63,10 @@ public unsafe class ModuleWindowTests
 
             Assert.Equal(1000, ((ProgressBar)form.Controls.Find("pbMpgAin1", true)[0]).Value);
             Assert.Equal(1500, ((ProgressBar)form.Controls.Find("pbMpgAin2", true)[0]).Value);
+
+            *(ushort*)(block.ip + Records + 243) = 3000;
+            Pump(200);
+            Assert.Equal(2000, ((ProgressBar)form.Controls.Find("pbMpgAin1", true)[0]).Value);
         }
     }
 

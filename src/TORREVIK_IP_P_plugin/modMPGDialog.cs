@@ -195,18 +195,17 @@ namespace TORREVIK_IP_P_plugin
 
 		/// <summary>
 		/// Runs every 50 ms and shows each raw 16-bit analog reading on a 0 to 2000 scale, where 0
-		/// is labelled 0V and 2000 is labelled 5V. ProgressBar.Value throws
-		/// ArgumentOutOfRangeException for any reading above 2000, and the range is set again
-		/// before each assignment.
+		/// is labelled 0V and 2000 is labelled 5V. A reading above 2000 shows as a full bar, and the
+		/// range is set again before each assignment.
 		/// </summary>
 		private unsafe void timer1_Tick(object sender, System.EventArgs e)
 		{
             pbMpgAin1.Minimum = 0;
             pbMpgAin1.Maximum = 2000;
-            pbMpgAin1.Value = *((UInt16*)((Byte*)Module1.torrevik_ip + SIZE_OF_TORREVIK_IP_CFG + OFS_OF_TORREVIK_IP_MPG_ANALOG_IN_1_REG));
+            pbMpgAin1.Value = Math.Min((int)*((UInt16*)((Byte*)Module1.torrevik_ip + SIZE_OF_TORREVIK_IP_CFG + OFS_OF_TORREVIK_IP_MPG_ANALOG_IN_1_REG)), 2000);
             pbMpgAin2.Minimum = 0;
             pbMpgAin2.Maximum = 2000;
-            pbMpgAin2.Value = *((UInt16*)((Byte*)Module1.torrevik_ip + SIZE_OF_TORREVIK_IP_CFG + OFS_OF_TORREVIK_IP_MPG_ANALOG_IN_2_REG));
+            pbMpgAin2.Value = Math.Min((int)*((UInt16*)((Byte*)Module1.torrevik_ip + SIZE_OF_TORREVIK_IP_CFG + OFS_OF_TORREVIK_IP_MPG_ANALOG_IN_2_REG)), 2000);
         }
 	}
 }
