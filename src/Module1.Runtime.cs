@@ -5,57 +5,57 @@ using System.Runtime.InteropServices;
 internal unsafe partial class Module1
 {
 // The VC++ runtime's start-up state for a mixed module. All of this module's code is managed, so
-// no native initialiser is left to run and vi stays false.
-[FixedAddressValueType] internal static int vf;
-[FixedAddressValueType] internal static bool vc;
-[FixedAddressValueType] internal static bool ve;
-[FixedAddressValueType] internal static bool vi;
+// no native initialiser is left to run and runtimeStartedHere stays false.
+[FixedAddressValueType] internal static int domainCount;
+[FixedAddressValueType] internal static bool defaultDomainInitialized;
+[FixedAddressValueType] internal static bool otherDomainInitialized;
+[FixedAddressValueType] internal static bool runtimeStartedHere;
 [FixedAddressValueType] internal static int __native_startup_state;
 [FixedAddressValueType] internal static uint __native_dllmain_reason = uint.MaxValue;
 [FixedAddressValueType] internal static uint __native_vcclrit_reason = uint.MaxValue;
-[FixedAddressValueType] internal static uint vp;
-[FixedAddressValueType] internal static void** vq;
-[FixedAddressValueType] internal static void** vr;
+[FixedAddressValueType] internal static uint __exit_list_size_m;
+[FixedAddressValueType] internal static void** __onexitbegin_m;
+[FixedAddressValueType] internal static void** __onexitend_m;
 
-internal static bool aan() { return AppDomain.CurrentDomain.IsDefaultAppDomain(); }
+internal static bool IsDefaultDomain() { return AppDomain.CurrentDomain.IsDefaultAppDomain(); }
 
-internal static bool aao() { return !aan(); }
+internal static bool IsNotDefaultDomain() { return !IsDefaultDomain(); }
 
 /// <summary>
 /// The native start-up: nothing native is left to initialise, so it records itself as done.
 /// </summary>
-internal static void aaq()
+internal static void InitializeNative()
 {
     __native_startup_state = 2;
-    if (aan()) vc = true; else ve = true;
+    if (IsDefaultDomain()) defaultDomainInitialized = true; else otherDomainInitialized = true;
 }
 
-internal static void abe(global::b.LanguageSupport* __this)
+internal static void RunInitializationStages(global::CrtImplementationDetails.LanguageSupport* __this)
 {
-    if (aao()) InitializeDefaultDomain(__this);
-    GcRootSet((du*)(__this), "The C++ module failed to load during native initialization.\n");
-    initStageA = global::b.Progress.State.Started;
-    if (NeedsNativeInit()) aaq();
-    initStageA = global::b.Progress.State.Completed;
-    GcRootSet((du*)(__this), "The C++ module failed to load during process initialization.\n");
-    initStageB = global::b.Progress.State.Started;
+    if (IsNotDefaultDomain()) InitializeDefaultDomain(__this);
+    GcRootSet((gcroot*)(__this), "The C++ module failed to load during native initialization.\n");
+    initStageA = global::CrtImplementationDetails.Progress.State.Started;
+    if (NeedsNativeInit()) InitializeNative();
+    initStageA = global::CrtImplementationDetails.Progress.State.Completed;
+    GcRootSet((gcroot*)(__this), "The C++ module failed to load during process initialization.\n");
+    initStageB = global::CrtImplementationDetails.Progress.State.Started;
     _initatexit_m();
-    initStageB = global::b.Progress.State.Completed;
-    GcRootSet((du*)(__this), "The C++ module failed to load during appdomain initialization.\n");
-    initStageC = global::b.Progress.State.Started;
+    initStageB = global::CrtImplementationDetails.Progress.State.Completed;
+    GcRootSet((gcroot*)(__this), "The C++ module failed to load during appdomain initialization.\n");
+    initStageC = global::CrtImplementationDetails.Progress.State.Started;
     _initatexit_app_domain();
     domainReady = 1;
-    initStageC = global::b.Progress.State.Completed;
-    initStageD = global::b.Progress.State.Started;
+    initStageC = global::CrtImplementationDetails.Progress.State.Completed;
+    initStageD = global::CrtImplementationDetails.Progress.State.Started;
     RegisterUnloadEvents(__this);
-    initStageD = global::b.Progress.State.Completed;
+    initStageD = global::CrtImplementationDetails.Progress.State.Completed;
 }
 
-internal static void abh() { ProcessExitCallback(null); }
+internal static void RunProcessExitCallback() { ProcessExitCallback(null); }
 
 internal static void _app_exit_callback() { RunExitList(ref __onexitbegin_app_domain, ref __onexitend_app_domain); }
 
-internal static void _exit_callback() { RunExitList(ref vq, ref vr); }
+internal static void _exit_callback() { RunExitList(ref __onexitbegin_m, ref __onexitend_m); }
 
 /// <summary>
 /// Runs an exit list backwards, each entry a decoded function pointer, then frees it.
@@ -74,11 +74,11 @@ private static void RunExitList(ref void** begin, ref void** end)
     begin = end = null;
 }
 
-internal static void abu(object value) { lockCookie = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer(); }
+internal static void SetLockObject(object value) { lockCookie = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer(); }
 
-internal static object abv() { return lockCookie == null ? null : GCHandle.FromIntPtr((IntPtr)lockCookie).Target; }
+internal static object GetLockObject() { return lockCookie == null ? null : GCHandle.FromIntPtr((IntPtr)lockCookie).Target; }
 
-internal static void abw() { if (lockCookie != null) { GCHandle.FromIntPtr((IntPtr)lockCookie).Free(); lockCookie = null; } }
+internal static void FreeLockObject() { if (lockCookie != null) { GCHandle.FromIntPtr((IntPtr)lockCookie).Free(); lockCookie = null; } }
 
 // The vectors' template code, in their 32-bit layout.
 internal static void zn(std.p* _First, std.p* _Last, std.cd* _Al) { DestroyStringRange(_First, _Last, _Al, StringPtrCategory(&_First, &_Last)); }

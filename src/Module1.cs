@@ -45,12 +45,12 @@ using uintmax_t = System.UInt64;
 internal unsafe partial class Module1
 {
 [FixedAddressValueType] internal static int exitHandlerEntered;
-[FixedAddressValueType] internal static global::b.Progress.State initStageA;
+[FixedAddressValueType] internal static global::CrtImplementationDetails.Progress.State initStageA;
 [FixedAddressValueType] internal static bool initFlag;
-[FixedAddressValueType] internal static global::b.Progress.State initStageB;
+[FixedAddressValueType] internal static global::CrtImplementationDetails.Progress.State initStageB;
 [FixedAddressValueType] internal static int domainReady;
-[FixedAddressValueType] internal static global::b.Progress.State initStageC;
-[FixedAddressValueType] internal static global::b.Progress.State initStageD;
+[FixedAddressValueType] internal static global::CrtImplementationDetails.Progress.State initStageC;
+[FixedAddressValueType] internal static global::CrtImplementationDetails.Progress.State initStageD;
 [FixedAddressValueType] internal static uint __exit_list_size_app_domain;
 [FixedAddressValueType] internal static void** __onexitbegin_app_domain;
 [FixedAddressValueType] internal static void** __onexitend_app_domain;
@@ -607,7 +607,7 @@ internal static bool IsLoadReasonValid() { return (__native_dllmain_reason == ui
 
 internal static int KeepAliveCallback(void* cookie) { GC.KeepAlive(int.MaxValue); return 0; }
 
-internal static bool NeedsNativeInit() { return (aan() && vc == false) || (aao() && ve == false && __native_startup_state == 0); }
+internal static bool NeedsNativeInit() { return (IsDefaultDomain() && defaultDomainInitialized == false) || (IsNotDefaultDomain() && otherDomainInitialized == false && __native_startup_state == 0); }
 
 internal static void ResetDomainReady() { domainReady = 0; return; }
 
@@ -615,18 +615,18 @@ internal static void ResetExitHandlerEntered() { exitHandlerEntered = 0; return;
 
 internal static void ResetInitFlag() { initFlag = false; return; }
 
-internal static void ResetInitStageC() { initStageC = (global::b.Progress.State)0; return; }
+internal static void ResetInitStageC() { initStageC = global::CrtImplementationDetails.Progress.State.NotStarted; return; }
 
-internal static void ResetInitStageB() { initStageB = (global::b.Progress.State)0; return; }
+internal static void ResetInitStageB() { initStageB = global::CrtImplementationDetails.Progress.State.NotStarted; return; }
 
-internal static void ResetInitStageD() { initStageD = (global::b.Progress.State)0; return; }
+internal static void ResetInitStageD() { initStageD = global::CrtImplementationDetails.Progress.State.NotStarted; return; }
 
-internal static void ResetInitStageA() { initStageA = (global::b.Progress.State)0; return; }
+internal static void ResetInitStageA() { initStageA = global::CrtImplementationDetails.Progress.State.NotStarted; return; }
 
-internal static void InitializeDefaultDomain(global::b.LanguageSupport* __this) { GcRootSet((du*)(__this), "The C++ module failed to load while attempting to initialize the default appdomain.\n"); aaq(); }
+internal static void InitializeDefaultDomain(global::CrtImplementationDetails.LanguageSupport* __this) { GcRootSet((gcroot*)(__this), "The C++ module failed to load while attempting to initialize the default appdomain.\n"); InitializeNative(); }
 
 [DebuggerStepThrough]
-internal static void RegisterUnloadEvents(global::b.LanguageSupport* __this) { GcRootSet((du*)(__this), "The C++ module failed to load during registration for the unload events.\n"); RegisterUnloadHandler(new global::System.EventHandler(DomainUnload)); }
+internal static void RegisterUnloadEvents(global::CrtImplementationDetails.LanguageSupport* __this) { GcRootSet((gcroot*)(__this), "The C++ module failed to load during registration for the unload events.\n"); RegisterUnloadHandler(new global::System.EventHandler(DomainUnload)); }
 
 internal static void RunAppExitCallbacks() { _app_exit_callback(); return; }
 
@@ -634,7 +634,7 @@ internal static void RunAppExitCallbacks() { _app_exit_callback(); return; }
 /// Runtime shutdown runs only when this module started it, and the startup state is reset so that a
 /// later load starts native init again.
 /// </summary>
-internal static __int32 ProcessExitCallback(void* cookie) { _exit_callback(); vc = false; if (vi) { _cexit(); __native_startup_state = 0; vi = false; } ve = false; return 0; }
+internal static __int32 ProcessExitCallback(void* cookie) { _exit_callback(); defaultDomainInitialized = false; if (runtimeStartedHere) { _cexit(); __native_startup_state = 0; runtimeStartedHere = false; } otherDomainInitialized = false; return 0; }
 
 [ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success), PrePrepareMethod]
 internal static void DomainUnload(object source, System.EventArgs arguments)
@@ -643,29 +643,29 @@ internal static void DomainUnload(object source, System.EventArgs arguments)
     // and only the last domain runs the final teardown.
     if (domainReady != 0 && Interlocked.Exchange(ref exitHandlerEntered, 1) == 0)
     {
-        var last = Interlocked.Decrement(ref vf) == 0;
+        var last = Interlocked.Decrement(ref domainCount) == 0;
         _app_exit_callback();
-        if (last) abh();
+        if (last) RunProcessExitCallback();
     }
 }
 
 [DebuggerStepThrough, ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-internal static void Cleanup(global::b.LanguageSupport* __this, global::System.Exception innerException)
+internal static void Cleanup(global::CrtImplementationDetails.LanguageSupport* __this, global::System.Exception innerException)
 {
     try
     {
         // This undoes the increment done in Initialize before the failure was reported. Errors
         // raised during cleanup are reported together with the original one.
-        var last = global::System.Threading.Interlocked.Decrement(ref vf) == 0;
+        var last = global::System.Threading.Interlocked.Decrement(ref domainCount) == 0;
         RunAppExitCallbacks();
-        if (last) abh();
+        if (last) RunProcessExitCallback();
     }
     catch (Exception e) { ReportNestedFailure(innerException, e); }
     catch { ReportNestedFailure(innerException, (global::System.Exception)(null)); }
 }
 
 [DebuggerStepThrough, ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-internal static void Initialize(global::b.LanguageSupport* __this)
+internal static void Initialize(global::CrtImplementationDetails.LanguageSupport* __this)
 {
     var flag = false;
     RuntimeHelpers.PrepareConstrainedRegions();
@@ -673,36 +673,36 @@ internal static void Initialize(global::b.LanguageSupport* __this)
     {
         // The message stored here is reported if loading fails. Later stages overwrite it, so a
         // failure report names the stage that failed.
-        GcRootSet((du*)(__this), "The C++ module failed to load.\n");
+        GcRootSet((gcroot*)(__this), "The C++ module failed to load.\n");
         RuntimeHelpers.PrepareConstrainedRegions();
         // The increment sits in a finally block inside a constrained region, so it cannot be
         // interrupted part way. The flag then tells the catch handlers whether Cleanup has a count
         // to undo.
-        try { } finally { global::System.Threading.Interlocked.Increment(ref vf); flag = true; }
-        abe(__this);
+        try { } finally { global::System.Threading.Interlocked.Increment(ref domainCount); flag = true; }
+        RunInitializationStages(__this);
     }
-    catch (Exception e) { if (flag) Cleanup(__this, e); ReportLoadFailure(GcRootGet((du*)(__this)), e); }
-    catch { if (flag) Cleanup(__this, (global::System.Exception)(null)); ReportLoadFailure(GcRootGet((du*)(__this)), (global::System.Exception)(null)); }
+    catch (Exception e) { if (flag) Cleanup(__this, e); ReportLoadFailure(GcRootGet((gcroot*)(__this)), e); }
+    catch { if (flag) Cleanup(__this, (global::System.Exception)(null)); ReportLoadFailure(GcRootGet((gcroot*)(__this)), (global::System.Exception)(null)); }
 }
 
-internal static global::b.LanguageSupport* LanguageSupportInit(global::b.LanguageSupport* __this) { GcRootInit((du*)(__this)); return __this; }
+internal static global::CrtImplementationDetails.LanguageSupport* LanguageSupportInit(global::CrtImplementationDetails.LanguageSupport* __this) { GcRootInit((gcroot*)(__this)); return __this; }
 
-internal static void LanguageSupportDestroy(global::b.LanguageSupport* __this) { GcRootFree((du*)(__this)); return; }
+internal static void LanguageSupportDestroy(global::CrtImplementationDetails.LanguageSupport* __this) { GcRootFree((gcroot*)(__this)); return; }
 
 /// <summary>
 /// The handle value is stored as a 32-bit int, which assumes a 32-bit process. It has to be freed
 /// with GcRootFree, which also zeroes the field.
 /// </summary>
 [DebuggerStepThrough]
-internal static du* GcRootInit(du* param_0) { var handle = (IntPtr)GCHandle.Alloc(null); *(int*)(param_0) = handle.ToInt32(); return param_0; }
+internal static gcroot* GcRootInit(gcroot* param_0) { var handle = (IntPtr)GCHandle.Alloc(null); *(int*)(param_0) = handle.ToInt32(); return param_0; }
 
 [DebuggerStepThrough]
-internal static void GcRootFree(du* param_0) { var handle = (GCHandle)new IntPtr(*(int*)(param_0)); handle.Free(); *(int*)(param_0) = 0; return; }
+internal static void GcRootFree(gcroot* param_0) { var handle = (GCHandle)new IntPtr(*(int*)(param_0)); handle.Free(); *(int*)(param_0) = 0; return; }
 
 [DebuggerStepThrough]
-internal static du* GcRootSet(du* param_0, System.String message) { var handle = (GCHandle)new IntPtr(*(int*)(param_0)); handle.Target = message; return param_0; }
+internal static gcroot* GcRootSet(gcroot* param_0, System.String message) { var handle = (GCHandle)new IntPtr(*(int*)(param_0)); handle.Target = message; return param_0; }
 
-internal static System.String GcRootGet(du* param_0) { var handle = (GCHandle)new IntPtr(*(int*)(param_0)); return (System.String)handle.Target; }
+internal static System.String GcRootGet(gcroot* param_0) { var handle = (GCHandle)new IntPtr(*(int*)(param_0)); return (System.String)handle.Target; }
 
 [DebuggerStepThrough]
 internal static System.ValueType GetLockHandle() { if (lockCookie != null) { var value = (IntPtr)(lockCookie); return (ValueType)(GCHandle.FromIntPtr(value)); } return (System.ValueType)(null); }
@@ -710,7 +710,7 @@ internal static System.ValueType GetLockHandle() { if (lockCookie != null) { var
 [DebuggerStepThrough]
 internal static bool IsLockCreated()
 {
-    return abv() != null;
+    return GetLockObject() != null;
 }
 
 [DebuggerStepThrough]
@@ -722,7 +722,7 @@ internal static void EnterLockScope()
     {
         var value = new object();
         lockCookie = null;
-        abu(value);
+        SetLockObject(value);
         lockDepth = 0;
     }
     lockDepth = lockDepth + 1;
@@ -736,13 +736,13 @@ internal static bool EnsureLockScope() { EnterLockScope(); return IsLockCreated(
 /// happens early.
 /// </summary>
 [DebuggerStepThrough]
-internal static void LeaveLockScope() { lockDepth = lockDepth - 1; if (lockDepth == 0) { abw(); } return; }
+internal static void LeaveLockScope() { lockDepth = lockDepth - 1; if (lockDepth == 0) { FreeLockObject(); } return; }
 
 [DebuggerStepThrough]
 internal static int _initatexit_m()
 {
     var result = 0;
-    { var flag = true; if (EnsureLockScope() == flag) { var handle = Marshal.AllocHGlobal(128); vq = (void**)(_encode_pointer(handle.ToPointer())); vr = vq; vp = 32; result = 1; } }
+    { var flag = true; if (EnsureLockScope() == flag) { var handle = Marshal.AllocHGlobal(128); __onexitbegin_m = (void**)(_encode_pointer(handle.ToPointer())); __onexitend_m = __onexitbegin_m; __exit_list_size_m = 32; result = 1; } }
     return result;
 }
 
@@ -756,7 +756,7 @@ internal static int _initatexit_app_domain()
 		[DebuggerStepThrough]
     internal static ModuleHandle GetThisModule()
     {
-        var type = typeof(b.ThisModule);
+        var type = typeof(CrtImplementationDetails.ThisModule);
         ModuleHandle functionPointer = (System.ModuleHandle)(type.Module.ModuleHandle);
 		return functionPointer;
     }

@@ -39,7 +39,7 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct _Iterator_base_aux { }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal static class Progress
     {
@@ -51,7 +51,7 @@ namespace b
     internal class ThisModule { }
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct du { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gcroot { }
 
 /// <summary>
 /// The controller's status block; it covers the highest offset read (42144).

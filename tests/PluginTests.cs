@@ -49,18 +49,18 @@ public unsafe class PluginTests
     [Fact]
     public void ModuleStartUpIsCountedAndUnloadRunsOnce()
     {
-        var before = Module1.vf;
-        b.LanguageSupport languageSupport;
+        var before = Module1.domainCount;
+        CrtImplementationDetails.LanguageSupport languageSupport;
         Module1.LanguageSupportInit(&languageSupport);
 
         Module1.Initialize(&languageSupport);
         Module1.LanguageSupportDestroy(&languageSupport);
 
         Assert.Equal(1, Module1.domainReady);
-        Assert.Equal(before + 1, Module1.vf);
+        Assert.Equal(before + 1, Module1.domainCount);
         Module1.DomainUnload(null, EventArgs.Empty);
-        Assert.Equal(before, Module1.vf);
+        Assert.Equal(before, Module1.domainCount);
         Module1.DomainUnload(null, EventArgs.Empty);
-        Assert.Equal(before, Module1.vf);
+        Assert.Equal(before, Module1.domainCount);
     }
 }

@@ -21,7 +21,7 @@ namespace TORREVIK_IP_P_plugin
 		public static void Init(IntPtr torrevikIp, string diagServer, string diagPort)
 		{
 			Module1.torrevik_ip = (TORREVIK_IP_P_t*)torrevikIp;
-			global::b.LanguageSupport languageSupport;
+			global::CrtImplementationDetails.LanguageSupport languageSupport;
 			Module1.LanguageSupportInit(&languageSupport);
 			Module1.Initialize(&languageSupport);
 			Module1.LanguageSupportDestroy(&languageSupport);
