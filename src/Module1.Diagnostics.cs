@@ -14,7 +14,7 @@ internal static TORREVIK_IP_P_t* torrevik_ip;
 /// XML report: type 0 a log line, type 1 an alarm, any other type the controller's state. The
 /// thread frees the message and returns when GetMessage returns 0.
 /// </summary>
-internal static uint32_t wx(TORREVIK_Diag_t* torrevik_diag)
+internal static uint32_t DiagThread(TORREVIK_Diag_t* torrevik_diag)
 {
     tagMSG msg;
     while (GetMessage(&msg, null, 0, 0) != 0)
@@ -39,7 +39,7 @@ internal static uint32_t wx(TORREVIK_Diag_t* torrevik_diag)
 /// Connects to the diagnostics server named in the diag block. On failure the socket is closed
 /// and s is -1.
 /// </summary>
-internal static bool xf(TORREVIK_Diag_t* torrevik_diag)
+internal static bool DiagConnect(TORREVIK_Diag_t* torrevik_diag)
 {
     addrinfo hints = default(addrinfo);
     addrinfo* result = null;

@@ -264,7 +264,7 @@ internal static void* @new(uint __formal, void* _Where) { var __ret = _Where; re
 
 internal static void delete(void* __formal, void* _Where) { }
 
-internal static uint32_t MyThreadFunction(void* lpParam) { var __ret = wx((TORREVIK_Diag_t*)lpParam); return __ret; }
+internal static uint32_t MyThreadFunction(void* lpParam) { var __ret = DiagThread((TORREVIK_Diag_t*)lpParam); return __ret; }
 
 internal static void DiagPoll(TORREVIK_Diag_t* torrevik_diag, uint32_t dwTime)
 {
@@ -274,28 +274,28 @@ internal static void DiagPoll(TORREVIK_Diag_t* torrevik_diag, uint32_t dwTime)
     // retries.
     if (torrevik_diag->torrevik_connect_success == 0)
     {
-        if (*(byte*)((byte*)(torrevik_ip) + 42144) == 0) return;
-        if (*(byte*)((byte*)(torrevik_ip) + 32913) == 0) return;
-        if (xf(torrevik_diag) == false)
+        if (*((byte*)torrevik_ip + 42144) == 0) return;
+        if (*((byte*)torrevik_ip + 32913) == 0) return;
+        if (DiagConnect(torrevik_diag) == false)
         {
             Sleep(10000);
         }
         else
         {
-            // The 8-byte message goes to the thread whose id is the first field of the diag block.
+            // The 8-byte message goes to the diag block's thread.
             // Message 1024 carries the pointer in lParam, so the receiver has to free it. Type 2
             // follows a successful connect.
             msg = (diagThreadMsg_t*)@new(8);
-            *(int*)(msg) = 2;
-            PostThreadMessageA(*(uint32_t*)(torrevik_diag), 1024, 0, (nint)msg);
+            msg->type = 2;
+            PostThreadMessageA(torrevik_diag->dwThreadId, 1024, 0, (nint)msg);
             torrevik_diag->dwLastCommTime = dwTime;
         }
     }
     else if (dwTime - torrevik_diag->dwLastCommTime >= 60000)
     {
         msg = (diagThreadMsg_t*)@new(8);
-        *(int*)(msg) = 3;
-        PostThreadMessageA(*(uint32_t*)(torrevik_diag), 1024, 0, (nint)msg);
+        msg->type = 3;
+        PostThreadMessageA(torrevik_diag->dwThreadId, 1024, 0, (nint)msg);
         torrevik_diag->dwLastCommTime = dwTime;
     }
 }
@@ -409,7 +409,7 @@ internal static bool SendBuffer(TORREVIK_Diag_t* torrevik_diag, sbyte* buff, __i
     if (torrevik_diag->s == -1) return false;
     // If the enable byte has been cleared, the socket is closed and the state reset, so the next
     // poll goes back to reconnecting.
-    if (*(byte*)((byte*)(torrevik_ip) + 42144) == 0) { closesocket((uint)torrevik_diag->s); torrevik_diag->s = -1; torrevik_diag->torrevik_connect_success = 0; return false; }
+    if (*((byte*)torrevik_ip + 42144) == 0) { closesocket((uint)torrevik_diag->s); torrevik_diag->s = -1; torrevik_diag->torrevik_connect_success = 0; return false; }
     // Any send error drops the connection in the same way. A partial send still counts as success.
     if (send((uint)torrevik_diag->s, buff, len, 0) == -1) { closesocket((uint)torrevik_diag->s); torrevik_diag->s = -1; torrevik_diag->torrevik_connect_success = 0; return false; }
     return true;

@@ -153,7 +153,7 @@ public unsafe class DiagnosticsTests
         var diag = ControllerBlock.NewDiag(ControllerBlock.PortOf(listener));
         listener.Stop();
 
-        Assert.False(Module1.xf(diag));
+        Assert.False(Module1.DiagConnect(diag));
         Assert.Equal(-1, diag->s);
         Assert.Equal(0, diag->torrevik_connect_success);
     }
@@ -164,7 +164,7 @@ public unsafe class DiagnosticsTests
         var block = new ControllerBlock();
         var listener = ControllerBlock.Listen();
         var diag = ControllerBlock.NewDiag(ControllerBlock.PortOf(listener));
-        Assert.True(Module1.xf(diag));
+        Assert.True(Module1.DiagConnect(diag));
         var client = listener.AcceptTcpClient();
         var data = stackalloc sbyte[1];
 
