@@ -81,21 +81,21 @@ internal static object GetLockObject() { return lockCookie == null ? null : GCHa
 internal static void FreeLockObject() { if (lockCookie != null) { GCHandle.FromIntPtr((IntPtr)lockCookie).Free(); lockCookie = null; } }
 
 // The vectors' template code, in their 32-bit layout.
-internal static void zn(std.p* _First, std.p* _Last, std.cd* _Al) { DestroyStringRange(_First, _Last, _Al, StringPtrCategory(&_First, &_Last)); }
+internal static void DestroyStringRange(std.p* _First, std.p* _Last, std.cd* _Al) { DestroyStringRange(_First, _Last, _Al, StringPtrCategory(&_First, &_Last)); }
 
-internal static void zq(xmlAlarmTag* _First, xmlAlarmTag* _Last, std.cf* _Al) { DestroyAlarmRange(_First, _Last, _Al, AlarmPtrCategory(&_First, &_Last)); }
+internal static void DestroyAlarmRange(xmlAlarmTag* _First, xmlAlarmTag* _Last, std.cf* _Al) { DestroyAlarmRange(_First, _Last, _Al, AlarmPtrCategory(&_First, &_Last)); }
 
-internal static std.p* zp(uint _Count, std.p* hint) { return (std.p*)@new(_Count * 28); }
+internal static std.p* AllocateStrings(uint _Count, std.p* hint) { return (std.p*)@new(_Count * 28); }
 
-internal static xmlAlarmTag* zs(uint _Count, xmlAlarmTag* hint) { return (xmlAlarmTag*)@new(_Count * 40); }
+internal static xmlAlarmTag* AllocateAlarms(uint _Count, xmlAlarmTag* hint) { return (xmlAlarmTag*)@new(_Count * 40); }
 
-internal static std._Aux_cont* zt(uint _Count, std._Aux_cont* hint) { return (std._Aux_cont*)@new(_Count * 4); }
+internal static std._Aux_cont* AllocateAuxConts(uint _Count, std._Aux_cont* hint) { return (std._Aux_cont*)@new(_Count * 4); }
 
-internal static void xx(std.ci* @this) { StringVectorTidy((std.cb*)(@this)); }
+internal static void StringVectorDestructor(std.ci* @this) { StringVectorTidy((std.cb*)(@this)); }
 
-internal static void yf(std.ck* @this) { AlarmVectorTidy((std.cc*)(@this)); }
+internal static void AlarmVectorDestructor(std.ck* @this) { AlarmVectorTidy((std.cc*)(@this)); }
 
-internal static void yk() { throw new InvalidOperationException("vector<T> too long"); }
+internal static void StringVectorTooLong() { throw new InvalidOperationException("vector<T> too long"); }
 
-internal static void ys() { throw new InvalidOperationException("vector<T> too long"); }
+internal static void AlarmVectorTooLong() { throw new InvalidOperationException("vector<T> too long"); }
 }

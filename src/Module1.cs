@@ -415,9 +415,9 @@ internal static bool SendBuffer(TORREVIK_Diag_t* torrevik_diag, sbyte* buff, __i
     return true;
 }
 
-internal static void StringVectorDestroy(std.ce* @this) { xx((std.ci*)(@this)); return; }
+internal static void StringVectorDestroy(std.ce* @this) { StringVectorDestructor((std.ci*)(@this)); return; }
 
-internal static void AlarmVectorDestroy(std.cg* @this) { yf((std.ck*)(@this)); return; }
+internal static void AlarmVectorDestroy(std.cg* @this) { AlarmVectorDestructor((std.ck*)(@this)); return; }
 
 internal static std.ch* StringVectorBegin(std.cb* @this, std.ch* _Result) { StringIteratorInit(_Result, *(std.p**)((byte*)(@this) + 0xc), (std._Container_base_aux*)(@this)); return _Result; }
 
@@ -427,7 +427,7 @@ internal static std.ch* StringVectorEnd(std.cb* @this, std.ch* _Result) { String
 /// Begin, last and end are cleared first, so a zero capacity leaves an empty vector. Elements are
 /// 28 bytes each, so the end pointer is begin + capacity*28.
 /// </summary>
-internal static bool StringVectorBuy(std.cb* @this, uint _Capacity) { *(std.p**)((byte*)(@this) + 0xc) = *(std.p**)((byte*)(@this) + 0x10) = *(std.p**)((byte*)(@this) + 0x14) = null; if (_Capacity == 0) { return false; } if (StringVectorMaxSize(@this) < _Capacity) { yk(); } else { *(std.p**)((byte*)(@this) + 0xc) = StringAllocatorAllocate((std.cd*)((byte*)(@this) + 0x8), _Capacity); *(std.p**)((byte*)(@this) + 0x10) = *(std.p**)((byte*)(@this) + 0xc); *(std.p**)((byte*)(@this) + 0x14) = (std.p*)((byte*)(*(std.p**)((byte*)(@this) + 0xc)) + _Capacity * 28); } return true; }
+internal static bool StringVectorBuy(std.cb* @this, uint _Capacity) { *(std.p**)((byte*)(@this) + 0xc) = *(std.p**)((byte*)(@this) + 0x10) = *(std.p**)((byte*)(@this) + 0x14) = null; if (_Capacity == 0) { return false; } if (StringVectorMaxSize(@this) < _Capacity) { StringVectorTooLong(); } else { *(std.p**)((byte*)(@this) + 0xc) = StringAllocatorAllocate((std.cd*)((byte*)(@this) + 0x8), _Capacity); *(std.p**)((byte*)(@this) + 0x10) = *(std.p**)((byte*)(@this) + 0xc); *(std.p**)((byte*)(@this) + 0x14) = (std.p*)((byte*)(*(std.p**)((byte*)(@this) + 0xc)) + _Capacity * 28); } return true; }
 
 /// <summary>
 /// The capacity is recovered as (end - begin)/28. The elements are destroyed before the block is
@@ -446,7 +446,7 @@ internal static std.cj* AlarmVectorEnd(std.cc* @this, std.cj* _Result) { AlarmIt
 /// <summary>
 /// This follows the same layout as the string vector, but elements are 40 bytes each.
 /// </summary>
-internal static bool AlarmVectorBuy(std.cc* @this, uint _Capacity) { *(xmlAlarmTag**)((byte*)(@this) + 0xc) = *(xmlAlarmTag**)((byte*)(@this) + 0x10) = *(xmlAlarmTag**)((byte*)(@this) + 0x14) = null; if (_Capacity == 0) { return false; } if (AlarmVectorMaxSize(@this) < _Capacity) { ys(); } else { *(xmlAlarmTag**)((byte*)(@this) + 0xc) = AlarmAllocatorAllocate((std.cf*)((byte*)(@this) + 0x8), _Capacity); *(xmlAlarmTag**)((byte*)(@this) + 0x10) = *(xmlAlarmTag**)((byte*)(@this) + 0xc); *(xmlAlarmTag**)((byte*)(@this) + 0x14) = (xmlAlarmTag*)((byte*)(*(xmlAlarmTag**)((byte*)(@this) + 0xc)) + _Capacity * 40); } return true; }
+internal static bool AlarmVectorBuy(std.cc* @this, uint _Capacity) { *(xmlAlarmTag**)((byte*)(@this) + 0xc) = *(xmlAlarmTag**)((byte*)(@this) + 0x10) = *(xmlAlarmTag**)((byte*)(@this) + 0x14) = null; if (_Capacity == 0) { return false; } if (AlarmVectorMaxSize(@this) < _Capacity) { AlarmVectorTooLong(); } else { *(xmlAlarmTag**)((byte*)(@this) + 0xc) = AlarmAllocatorAllocate((std.cf*)((byte*)(@this) + 0x8), _Capacity); *(xmlAlarmTag**)((byte*)(@this) + 0x10) = *(xmlAlarmTag**)((byte*)(@this) + 0xc); *(xmlAlarmTag**)((byte*)(@this) + 0x14) = (xmlAlarmTag*)((byte*)(*(xmlAlarmTag**)((byte*)(@this) + 0xc)) + _Capacity * 40); } return true; }
 
 internal static void AlarmVectorTidy(std.cc* @this) { if (*(xmlAlarmTag**)((byte*)(@this) + 0xc) != null) { AlarmVectorDestroyRange(@this, *(xmlAlarmTag**)((byte*)(@this) + 0xc), *(xmlAlarmTag**)((byte*)(@this) + 0x10)); AlarmAllocatorDeallocate((std.cf*)((byte*)(@this) + 0x8), *(xmlAlarmTag**)((byte*)(@this) + 0xc), (uint)(((byte*)(*(xmlAlarmTag**)((byte*)(@this) + 0x14)) - (byte*)(*(xmlAlarmTag**)((byte*)(@this) + 0xc))) / 40)); } *(xmlAlarmTag**)((byte*)(@this) + 0xc) = *(xmlAlarmTag**)((byte*)(@this) + 0x10) = *(xmlAlarmTag**)((byte*)(@this) + 0x14) = null; return; }
 
@@ -456,21 +456,21 @@ internal static std.cf* AlarmAllocatorSelf(std.cf* _Al) { return _Al; }
 
 internal static uint StringVectorMaxSize(std.cb* @this) { var __ret = StringAllocatorMaxSize((std.cd*)((byte*)(@this) + 0x8)); return __ret; }
 
-internal static void StringVectorDestroyRange(std.cb* @this, std.p* _First, std.p* _Last) { zn(_First, _Last, (std.cd*)((byte*)(@this) + 0x8)); return; }
+internal static void StringVectorDestroyRange(std.cb* @this, std.p* _First, std.p* _Last) { DestroyStringRange(_First, _Last, (std.cd*)((byte*)(@this) + 0x8)); return; }
 
 internal static void StringAllocatorDeallocate(std.cd* @this, std.p* _Ptr, uint count) { delete((void*)(_Ptr)); return; }
 
-internal static std.p* StringAllocatorAllocate(std.cd* @this, uint _Count) { var __ret = zp(_Count, null); return __ret; }
+internal static std.p* StringAllocatorAllocate(std.cd* @this, uint _Count) { var __ret = AllocateStrings(_Count, null); return __ret; }
 
 internal static void AuxAllocatorDeallocate(std.cl* @this, std._Aux_cont* _Ptr, uint count) { delete((void*)(_Ptr)); return; }
 
 internal static uint AlarmVectorMaxSize(std.cc* @this) { var __ret = AlarmAllocatorMaxSize((std.cf*)((byte*)(@this) + 0x8)); return __ret; }
 
-internal static void AlarmVectorDestroyRange(std.cc* @this, xmlAlarmTag* _First, xmlAlarmTag* _Last) { zq(_First, _Last, (std.cf*)((byte*)(@this) + 0x8)); return; }
+internal static void AlarmVectorDestroyRange(std.cc* @this, xmlAlarmTag* _First, xmlAlarmTag* _Last) { DestroyAlarmRange(_First, _Last, (std.cf*)((byte*)(@this) + 0x8)); return; }
 
 internal static void AlarmAllocatorDeallocate(std.cf* @this, xmlAlarmTag* _Ptr, uint count) { delete((void*)(_Ptr)); return; }
 
-internal static xmlAlarmTag* AlarmAllocatorAllocate(std.cf* @this, uint _Count) { var __ret = zs(_Count, null); return __ret; }
+internal static xmlAlarmTag* AlarmAllocatorAllocate(std.cf* @this, uint _Count) { var __ret = AllocateAlarms(_Count, null); return __ret; }
 
 internal static std.ch* StringIteratorInit(std.ch* @this, std.p* _Ptr, std._Container_base_aux* _Pvector) { StringConstIteratorInit((std.bz*)(@this), _Ptr, _Pvector); return @this; }
 
@@ -485,7 +485,7 @@ internal static bool AlarmIteratorNotEqual(std.ca* @this, std.ca* _Right) { var 
 /// </summary>
 internal static uint StringAllocatorMaxSize(std.cd* @this) { uint __ret = 153391689; return __ret > 0 ? __ret : 1; }
 
-internal static std._Aux_cont* AuxAllocatorAllocate(std.cl* @this, uint _Count) { var __ret = zt(_Count, null); return __ret; }
+internal static std._Aux_cont* AuxAllocatorAllocate(std.cl* @this, uint _Count) { var __ret = AllocateAuxConts(_Count, null); return __ret; }
 
 /// <summary>
 /// The cap for 40-byte alarm elements: 107374182*40 = 4294967280.
