@@ -144,7 +144,7 @@ public static void RegisterUnloadHandler(System.EventHandler p0) { msvcm90.Regis
 [DllImport("msvcm90.dll", EntryPoint = "#62388", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 #pragma warning restore 626
 
-internal static sbyte* LogicErrorWhat(std.logic_error* @this) { var __ret = StringCStr((std.p*)((byte*)(@this)+0xc)); return __ret; }
+internal static sbyte* LogicErrorWhat(std.logic_error* @this) { return StringCStr((std.p*)((byte*)(@this)+0xc)); }
 
 internal static global::System.Windows.Forms.GroupBox CloneGroupBox(global::System.Windows.Forms.GroupBox src)
 {
@@ -231,10 +231,10 @@ o.Anchor = src.Anchor;
 return o;
 }
 
-internal static __int32 DeleteFile(sbyte* lpFileName) { var __ret = DeleteFileA(lpFileName); return __ret; }
+internal static __int32 DeleteFile(sbyte* lpFileName) { return DeleteFileA(lpFileName); }
 
-internal static __int32 MessageBox(HWND__* hWnd, sbyte* lpText, sbyte* lpCaption, uint uType) { var __ret = MessageBoxA(hWnd, lpText, lpCaption, uType); return __ret; }
-internal static System.Double pow(System.Double _X, __int32 _Y) { var __ret = IntegerPower(_X, _Y); return __ret; }
+internal static __int32 MessageBox(HWND__* hWnd, sbyte* lpText, sbyte* lpCaption, uint uType) { return MessageBoxA(hWnd, lpText, lpCaption, uType); }
+internal static System.Double pow(System.Double _X, __int32 _Y) { return IntegerPower(_X, _Y); }
 /// <summary>
 /// This is exponentiation by squaring over the absolute exponent. For example, 2^-3 gives 1/8 =
 /// 0.125 after three loop passes. The magnitude is taken as unsigned, so int.MinValue does not
@@ -242,9 +242,9 @@ internal static System.Double pow(System.Double _X, __int32 _Y) { var __ret = In
 /// </summary>
 internal static System.Double IntegerPower(System.Double _X, __int32 _Y) { var _Ux = (uint)(_Y >= 0 ? _Y : -_Y); System.Double _Pow = 1.0; for (; ; _X *= _X) { if (((_Ux) & 1) != 0) _Pow *= _X; if ((_Ux >>= 1) == 0) return _Y < 0 ? 1 / _Pow : _Pow; } }
 
-internal static __int32 GmTime64(tm* _Tm, long* _Time) { var __ret = _gmtime64_s(_Tm, _Time); return __ret; }
+internal static __int32 GmTime64(tm* _Tm, long* _Time) { return _gmtime64_s(_Tm, _Time); }
 
-internal static __int32 GetMessage(tagMSG* lpMsg, HWND__* hWnd, uint wMsgFilterMin, uint wMsgFilterMax) { var __ret = GetMessageA(lpMsg, hWnd, wMsgFilterMin, wMsgFilterMax); return __ret; }
+internal static __int32 GetMessage(tagMSG* lpMsg, HWND__* hWnd, uint wMsgFilterMin, uint wMsgFilterMax) { return GetMessageA(lpMsg, hWnd, wMsgFilterMin, wMsgFilterMax); }
 
 internal static std._Aux_cont* AuxContInit(std._Aux_cont* @this, std._Container_base_aux* _Pcont) { *(std._Container_base_aux**)(@this) = _Pcont; return @this; }
 
@@ -256,15 +256,15 @@ internal static std._Iterator_base_aux* IteratorBaseAuxInit(std._Iterator_base_a
 
 internal static void IteratorAdopt(std._Iterator_base_aux* @this, std._Container_base_aux* _Pcont) { *(uint32_t*)(@this) = *(uint32_t*)(_Pcont); }
 
-internal static bool IteratorSameContainer(std._Iterator_base_aux* @this, std._Iterator_base_aux* _Other) { var __ret = *(std._Container_base_aux**)(@this) == *(std._Container_base_aux**)(_Other); return __ret; }
+internal static bool IteratorSameContainer(std._Iterator_base_aux* @this, std._Iterator_base_aux* _Other) { return *(std._Container_base_aux**)(@this) == *(std._Container_base_aux**)(_Other); }
 
-internal static bool IteratorHasContainer(std._Iterator_base_aux* @this) { var __ret = *(std._Container_base_aux**)(@this) != null; return __ret; }
+internal static bool IteratorHasContainer(std._Iterator_base_aux* @this) { return *(std._Container_base_aux**)(@this) != null; }
 
-internal static void* @new(uint __formal, void* _Where) { var __ret = _Where; return __ret; }
+internal static void* @new(uint __formal, void* _Where) { return _Where; }
 
 internal static void delete(void* __formal, void* _Where) { }
 
-internal static uint32_t MyThreadFunction(void* lpParam) { var __ret = DiagThread((TORREVIK_Diag_t*)lpParam); return __ret; }
+internal static uint32_t MyThreadFunction(void* lpParam) { return DiagThread((TORREVIK_Diag_t*)lpParam); }
 
 internal static void DiagPoll(TORREVIK_Diag_t* torrevik_diag, uint32_t dwTime)
 {
@@ -454,38 +454,38 @@ internal static std.cf* AlarmAllocatorSelf(std.cf* _Al) { return _Al; }
 
 [SpecialName] internal static std.cf* AlarmAllocatorSelf(std.cf* _Al2, std.cf* _Al1) { return _Al2; }
 
-internal static uint StringVectorMaxSize(std.cb* @this) { var __ret = StringAllocatorMaxSize((std.cd*)((byte*)(@this) + 0x8)); return __ret; }
+internal static uint StringVectorMaxSize(std.cb* @this) { return StringAllocatorMaxSize((std.cd*)((byte*)(@this) + 0x8)); }
 
 internal static void StringVectorDestroyRange(std.cb* @this, std.p* _First, std.p* _Last) { DestroyStringRange(_First, _Last, (std.cd*)((byte*)(@this) + 0x8)); return; }
 
 internal static void StringAllocatorDeallocate(std.cd* @this, std.p* _Ptr, uint count) { delete((void*)(_Ptr)); return; }
 
-internal static std.p* StringAllocatorAllocate(std.cd* @this, uint _Count) { var __ret = AllocateStrings(_Count, null); return __ret; }
+internal static std.p* StringAllocatorAllocate(std.cd* @this, uint _Count) { return AllocateStrings(_Count, null); }
 
 internal static void AuxAllocatorDeallocate(std.cl* @this, std._Aux_cont* _Ptr, uint count) { delete((void*)(_Ptr)); return; }
 
-internal static uint AlarmVectorMaxSize(std.cc* @this) { var __ret = AlarmAllocatorMaxSize((std.cf*)((byte*)(@this) + 0x8)); return __ret; }
+internal static uint AlarmVectorMaxSize(std.cc* @this) { return AlarmAllocatorMaxSize((std.cf*)((byte*)(@this) + 0x8)); }
 
 internal static void AlarmVectorDestroyRange(std.cc* @this, xmlAlarmTag* _First, xmlAlarmTag* _Last) { DestroyAlarmRange(_First, _Last, (std.cf*)((byte*)(@this) + 0x8)); return; }
 
 internal static void AlarmAllocatorDeallocate(std.cf* @this, xmlAlarmTag* _Ptr, uint count) { delete((void*)(_Ptr)); return; }
 
-internal static xmlAlarmTag* AlarmAllocatorAllocate(std.cf* @this, uint _Count) { var __ret = AllocateAlarms(_Count, null); return __ret; }
+internal static xmlAlarmTag* AlarmAllocatorAllocate(std.cf* @this, uint _Count) { return AllocateAlarms(_Count, null); }
 
 internal static std.ch* StringIteratorInit(std.ch* @this, std.p* _Ptr, std._Container_base_aux* _Pvector) { StringConstIteratorInit((std.bz*)(@this), _Ptr, _Pvector); return @this; }
 
-internal static bool StringIteratorNotEqual(std.bz* @this, std.bz* _Right) { var __ret = !StringConstIteratorEqual(@this, _Right); return __ret; }
+internal static bool StringIteratorNotEqual(std.bz* @this, std.bz* _Right) { return !StringConstIteratorEqual(@this, _Right); }
 
 internal static std.cj* AlarmIteratorInit(std.cj* @this, xmlAlarmTag* _Ptr, std._Container_base_aux* _Pvector) { AlarmConstIteratorInit((std.ca*)(@this), _Ptr, _Pvector); return @this; }
 
-internal static bool AlarmIteratorNotEqual(std.ca* @this, std.ca* _Right) { var __ret = !AlarmConstIteratorEqual(@this, _Right); return __ret; }
+internal static bool AlarmIteratorNotEqual(std.ca* @this, std.ca* _Right) { return !AlarmConstIteratorEqual(@this, _Right); }
 
 /// <summary>
 /// This cap keeps capacity*28 within 32 bits: 153391689*28 = 4294967292.
 /// </summary>
 internal static uint StringAllocatorMaxSize(std.cd* @this) { uint __ret = 153391689; return __ret > 0 ? __ret : 1; }
 
-internal static std._Aux_cont* AuxAllocatorAllocate(std.cl* @this, uint _Count) { var __ret = AllocateAuxConts(_Count, null); return __ret; }
+internal static std._Aux_cont* AuxAllocatorAllocate(std.cl* @this, uint _Count) { return AllocateAuxConts(_Count, null); }
 
 /// <summary>
 /// The cap for 40-byte alarm elements: 107374182*40 = 4294967280.
@@ -502,11 +502,11 @@ internal static std.bz* StringConstIteratorInit(std.bz* @this, std.p* _Ptr, std.
 /// Iterators that have no container, or that belong to different containers, are rejected before
 /// their positions are compared.
 /// </summary>
-internal static bool StringConstIteratorEqual(std.bz* @this, std.bz* _Right) { if (IteratorHasContainer((std._Iterator_base_aux*)(@this)) == false || IteratorSameContainer((std._Iterator_base_aux*)(@this), (std._Iterator_base_aux*)(_Right)) == false) { _invalid_parameter_noinfo(); } var __ret = *(std.p**)((byte*)(@this) + 0x4) == *(std.p**)((byte*)(_Right) + 0x4); return __ret; }
+internal static bool StringConstIteratorEqual(std.bz* @this, std.bz* _Right) { if (IteratorHasContainer((std._Iterator_base_aux*)(@this)) == false || IteratorSameContainer((std._Iterator_base_aux*)(@this), (std._Iterator_base_aux*)(_Right)) == false) { _invalid_parameter_noinfo(); } return *(std.p**)((byte*)(@this) + 0x4) == *(std.p**)((byte*)(_Right) + 0x4); }
 
 internal static std.ca* AlarmConstIteratorInit(std.ca* @this, xmlAlarmTag* _Ptr, std._Container_base_aux* _Pvector) { AlarmRanitInit((std.cn*)(@this)); if (_Pvector == null || *(xmlAlarmTag**)((byte*)(_Pvector) + 0xc) > _Ptr || _Ptr > *(xmlAlarmTag**)((byte*)(_Pvector) + 0x10)) { _invalid_parameter_noinfo(); } IteratorAdopt((std._Iterator_base_aux*)(@this), _Pvector); *(xmlAlarmTag**)((byte*)(@this) + 0x4) = _Ptr; return @this; }
 
-internal static bool AlarmConstIteratorEqual(std.ca* @this, std.ca* _Right) { if (IteratorHasContainer((std._Iterator_base_aux*)(@this)) == false || IteratorSameContainer((std._Iterator_base_aux*)(@this), (std._Iterator_base_aux*)(_Right)) == false) { _invalid_parameter_noinfo(); } var __ret = *(xmlAlarmTag**)((byte*)(@this) + 0x4) == *(xmlAlarmTag**)((byte*)(_Right) + 0x4); return __ret; }
+internal static bool AlarmConstIteratorEqual(std.ca* @this, std.ca* _Right) { if (IteratorHasContainer((std._Iterator_base_aux*)(@this)) == false || IteratorSameContainer((std._Iterator_base_aux*)(@this), (std._Iterator_base_aux*)(_Right)) == false) { _invalid_parameter_noinfo(); } return *(xmlAlarmTag**)((byte*)(@this) + 0x4) == *(xmlAlarmTag**)((byte*)(_Right) + 0x4); }
 
 internal static std.cm* StringRanitInit(std.cm* @this) { StringIteratorBaseInit((std.co*)(@this)); return @this; }
 
@@ -520,13 +520,13 @@ internal static std.cl* AuxAllocatorFromString(std.cl* @this, std.cd* other) { r
 
 internal static std.cl* AuxAllocatorFromAlarm(std.cl* @this, std.cf* other) { return @this; }
 
-internal static std.p* CheckedBaseString(std.p** _It) { std.p* __ret; __ret = CheckedBaseString(_It, default(std._Unchanged_checked_iterator_base_type_tag)); return __ret; }
+internal static std.p* CheckedBaseString(std.p** _It) { return CheckedBaseString(_It, default(std._Unchanged_checked_iterator_base_type_tag)); }
 
 internal static std.random_access_iterator_tag* StringIteratorCategory(std.random_access_iterator_tag* tag, std.p** first, std.p** last) { return tag; }
 
 internal static std._Nonscalar_ptr_iterator_tag StringPtrCategory(std.p** first, std.p** last) { return default(std._Nonscalar_ptr_iterator_tag); }
 
-internal static xmlAlarmTag* CheckedBaseAlarm(xmlAlarmTag** _It) { xmlAlarmTag* __ret; __ret = CheckedBaseAlarm(_It, default(std._Unchanged_checked_iterator_base_type_tag)); return __ret; }
+internal static xmlAlarmTag* CheckedBaseAlarm(xmlAlarmTag** _It) { return CheckedBaseAlarm(_It, default(std._Unchanged_checked_iterator_base_type_tag)); }
 
 internal static std.random_access_iterator_tag* AlarmIteratorCategory(std.random_access_iterator_tag* tag, xmlAlarmTag** first, xmlAlarmTag** last) { return tag; }
 
@@ -540,13 +540,13 @@ internal static void StringAllocatorDestroy(std.cd* @this, std.p* _Ptr) { Destro
 
 internal static void AlarmAllocatorDestroy(std.cf* @this, xmlAlarmTag* _Ptr) { DestroyAlarmElement(_Ptr); return; }
 
-internal static std.p* CheckedBaseString(std.p** _It, std._Unchanged_checked_iterator_base_type_tag tag) { std.p* result; result = *(std.p**)(_It); return result; }
+internal static std.p* CheckedBaseString(std.p** _It, std._Unchanged_checked_iterator_base_type_tag tag) { return *_It; }
 
-internal static std.p* UninitializedCopyStrings(std.p* _First, std.p* _Last, std.p* _Dest, std.forward_iterator_tag categoryTag, std._Nonscalar_ptr_iterator_tag ptrTag, std._Range_checked_iterator_tag checkedTag) { while (_First != _Last) { StringCopy(_Dest, _First); _Dest = (std.p*)((byte*)(_Dest) + 28); _First = (std.p*)((byte*)(_First) + 28); } std.p* result = _Dest; return result; }
+internal static std.p* UninitializedCopyStrings(std.p* _First, std.p* _Last, std.p* _Dest, std.forward_iterator_tag categoryTag, std._Nonscalar_ptr_iterator_tag ptrTag, std._Range_checked_iterator_tag checkedTag) { while (_First != _Last) { StringCopy(_Dest, _First); _Dest = (std.p*)((byte*)(_Dest) + 28); _First = (std.p*)((byte*)(_First) + 28); } return _Dest; }
 
-internal static xmlAlarmTag* CheckedBaseAlarm(xmlAlarmTag** _It, std._Unchanged_checked_iterator_base_type_tag tag) { xmlAlarmTag* result; result = *(xmlAlarmTag**)(_It); return result; }
+internal static xmlAlarmTag* CheckedBaseAlarm(xmlAlarmTag** _It, std._Unchanged_checked_iterator_base_type_tag tag) { return *_It; }
 
-internal static xmlAlarmTag* UninitializedCopyAlarms(xmlAlarmTag* _First, xmlAlarmTag* _Last, xmlAlarmTag* _Dest, std.forward_iterator_tag categoryTag, std._Nonscalar_ptr_iterator_tag ptrTag, std._Range_checked_iterator_tag checkedTag) { while (_First != _Last) { CopyAlarmTag(_Dest, _First); _Dest = (xmlAlarmTag*)((byte*)(_Dest) + 40); _First = (xmlAlarmTag*)((byte*)(_First) + 40); } xmlAlarmTag* result = _Dest; return result; }
+internal static xmlAlarmTag* UninitializedCopyAlarms(xmlAlarmTag* _First, xmlAlarmTag* _Last, xmlAlarmTag* _Dest, std.forward_iterator_tag categoryTag, std._Nonscalar_ptr_iterator_tag ptrTag, std._Range_checked_iterator_tag checkedTag) { while (_First != _Last) { CopyAlarmTag(_Dest, _First); _Dest = (xmlAlarmTag*)((byte*)(_Dest) + 40); _First = (xmlAlarmTag*)((byte*)(_First) + 40); } return _Dest; }
 
 internal static void DestroyStringElement(std.p* _Ptr) { StringDeletingDestructor(_Ptr, 0); return; }
 
@@ -562,9 +562,9 @@ internal static void* AlarmDeletingDestructor(xmlAlarmTag* @this, uint _Addr) { 
 
 internal static void AlarmDestructor(xmlAlarmTag* @this) { StringDestroy((std.p*)((byte*)(@this) + 0xc)); return; }
 
-internal static int abs(int _X) { var __ret = global::System.Math.Abs(_X); return __ret; }
+internal static int abs(int _X) { return global::System.Math.Abs(_X); }
 
-internal static double abs(double _X) { var __ret = global::System.Math.Abs(_X); return __ret; }
+internal static double abs(double _X) { return global::System.Math.Abs(_X); }
 
 internal static void piExtModulesCheck()
 {
