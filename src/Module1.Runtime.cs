@@ -81,11 +81,11 @@ internal static object GetLockObject() { return lockCookie == null ? null : GCHa
 internal static void FreeLockObject() { if (lockCookie != null) { GCHandle.FromIntPtr((IntPtr)lockCookie).Free(); lockCookie = null; } }
 
 // The vectors' template code, in their 32-bit layout.
-internal static void DestroyStringRange(std.p* _First, std.p* _Last, std.cd* _Al) { DestroyStringRange(_First, _Last, _Al, StringPtrCategory(&_First, &_Last)); }
+internal static void DestroyStringRange(std.basic_string* _First, std.basic_string* _Last, std.cd* _Al) { DestroyStringRange(_First, _Last, _Al, StringPtrCategory(&_First, &_Last)); }
 
 internal static void DestroyAlarmRange(xmlAlarmTag* _First, xmlAlarmTag* _Last, std.cf* _Al) { DestroyAlarmRange(_First, _Last, _Al, AlarmPtrCategory(&_First, &_Last)); }
 
-internal static std.p* AllocateStrings(uint _Count, std.p* hint) { return (std.p*)@new(_Count * 28); }
+internal static std.basic_string* AllocateStrings(uint _Count, std.basic_string* hint) { return (std.basic_string*)@new(_Count * 28); }
 
 internal static xmlAlarmTag* AllocateAlarms(uint _Count, xmlAlarmTag* hint) { return (xmlAlarmTag*)@new(_Count * 40); }
 

@@ -57,9 +57,9 @@ internal unsafe partial class Module1
 [FixedAddressValueType] internal static void* lockCookie;
 [FixedAddressValueType] internal static int lockDepth;
 
-[DllImport("msvcp90.dll", EntryPoint = "_CreateFrameInfo@4", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringInit(std.p* p0, std.p* p1);
-public static void StringDestroy(std.p* p0) { msvcp90.StringDestroy(p0); }
-public static sbyte* StringCStr(std.p* p0) { return msvcp90.StringCStr(p0); }
+[DllImport("msvcp90.dll", EntryPoint = "_CreateFrameInfo@4", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.basic_string* StringInit(std.basic_string* p0, std.basic_string* p1);
+public static void StringDestroy(std.basic_string* p0) { msvcp90.StringDestroy(p0); }
+public static sbyte* StringCStr(std.basic_string* p0) { return msvcp90.StringCStr(p0); }
 public static void delete(void* p0) { msvcr90.delete(p0); }
 [DllImport("msvcr90.dll", EntryPoint = "_SetThrowImageBase@4", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern void DeleteArray(void* p0);
 [DllImport("msvcr90.dll", EntryPoint = "_WriteNCTBEntry@16", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.exception* ExceptionInit(std.exception* p0, std.exception* p1);
@@ -80,10 +80,10 @@ public static void delete(void* p0) { msvcr90.delete(p0); }
 [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)] public static extern void* AllocateNative(uint p0);
 [DllImport("kernel32.dll", EntryPoint = "_DeleteFileA@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 DeleteFileA(sbyte* p0);
 [DllImport("user32.dll", EntryPoint = "_MessageBoxA@16", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 MessageBoxA(HWND__* p0, sbyte* p1, sbyte* p2, uint p3);
-[DllImport("msvcp90.dll", EntryPoint = "_CreateInstance@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringInit(std.p* p0);
-public static std.p* StringInit(std.p* p0, sbyte* p1) { return msvcp90.StringInit(p0, p1); }
-[DllImport("msvcp90.dll", EntryPoint = "_CreateFromProgIDW@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringCopy(std.p* p0, sbyte* p1);
-[DllImport("msvcp90.dll", EntryPoint = "_CreateFromProgID@12", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.p* StringCopy(std.p* p0, std.p* p1);
+[DllImport("msvcp90.dll", EntryPoint = "_CreateInstance@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.basic_string* StringInit(std.basic_string* p0);
+public static std.basic_string* StringInit(std.basic_string* p0, sbyte* p1) { return msvcp90.StringInit(p0, p1); }
+[DllImport("msvcp90.dll", EntryPoint = "_CreateFromProgIDW@8", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.basic_string* StringCopy(std.basic_string* p0, sbyte* p1);
+[DllImport("msvcp90.dll", EntryPoint = "_CreateFromProgID@12", CallingConvention = ThisCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern std.basic_string* StringCopy(std.basic_string* p0, std.basic_string* p1);
 public static void* @new(uint p0) { return msvcr90.@new(p0); }
 public static __int32 GetMessageA(tagMSG* p0, HWND__* p1, uint p2, uint p3) { return user32.GetMessageA(p0, p1, p2, p3); }
 [DllImport("kernel32.dll", EntryPoint = "_CloseHandle@4", CallingConvention = StdCall, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern __int32 CloseHandle(void* p0);
@@ -144,7 +144,7 @@ public static void RegisterUnloadHandler(System.EventHandler p0) { msvcm90.Regis
 [DllImport("msvcm90.dll", EntryPoint = "#62388", CallingConvention = Cdecl, SetLastError = true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] public static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 #pragma warning restore 626
 
-internal static sbyte* LogicErrorWhat(std.logic_error* @this) { return StringCStr((std.p*)((byte*)(@this)+0xc)); }
+internal static sbyte* LogicErrorWhat(std.logic_error* @this) { return StringCStr((std.basic_string*)((byte*)(@this)+0xc)); }
 
 internal static global::System.Windows.Forms.GroupBox CloneGroupBox(global::System.Windows.Forms.GroupBox src)
 {
@@ -304,11 +304,11 @@ internal static void DiagPoll(TORREVIK_Diag_t* torrevik_diag, uint32_t dwTime)
 /// Bit 0 of the flag decides whether the memory is freed after destruction. Range destruction
 /// passes 0 because the vector owns the block.
 /// </summary>
-internal static void* StringDeletingDestructor(std.p* _Wright, uint _Addr) { StringDestroy(_Wright); if ((_Addr & 1) != 0) { delete((void*)_Wright); } return _Wright; }
+internal static void* StringDeletingDestructor(std.basic_string* _Wright, uint _Addr) { StringDestroy(_Wright); if ((_Addr & 1) != 0) { delete((void*)_Wright); } return _Wright; }
 
-internal static void WriteLog(TORREVIK_Diag_t* torrevik_diag, XMLNetTCP torrevik_xml, std.p* msg) { torrevik_xml.WriteString("LOG", new string(StringCStr(msg))); }
+internal static void WriteLog(TORREVIK_Diag_t* torrevik_diag, XMLNetTCP torrevik_xml, std.basic_string* msg) { torrevik_xml.WriteString("LOG", new string(StringCStr(msg))); }
 
-internal static void WriteAlarm(TORREVIK_Diag_t* torrevik_diag, XMLNetTCP torrevik_xml, std.p* msg)
+internal static void WriteAlarm(TORREVIK_Diag_t* torrevik_diag, XMLNetTCP torrevik_xml, std.basic_string* msg)
 {
     var ip = (byte*)(torrevik_ip);
     var flags = (uint)(*(int*)(ip + 592));
@@ -419,21 +419,21 @@ internal static void StringVectorDestroy(std.ce* @this) { StringVectorDestructor
 
 internal static void AlarmVectorDestroy(std.cg* @this) { AlarmVectorDestructor((std.ck*)(@this)); return; }
 
-internal static std.ch* StringVectorBegin(std.cb* @this, std.ch* _Result) { StringIteratorInit(_Result, *(std.p**)((byte*)(@this) + 0xc), (std._Container_base_aux*)(@this)); return _Result; }
+internal static std.ch* StringVectorBegin(std.cb* @this, std.ch* _Result) { StringIteratorInit(_Result, *(std.basic_string**)((byte*)(@this) + 0xc), (std._Container_base_aux*)(@this)); return _Result; }
 
-internal static std.ch* StringVectorEnd(std.cb* @this, std.ch* _Result) { StringIteratorInit(_Result, *(std.p**)((byte*)(@this) + 0x10), (std._Container_base_aux*)(@this)); return _Result; }
+internal static std.ch* StringVectorEnd(std.cb* @this, std.ch* _Result) { StringIteratorInit(_Result, *(std.basic_string**)((byte*)(@this) + 0x10), (std._Container_base_aux*)(@this)); return _Result; }
 
 /// <summary>
 /// Begin, last and end are cleared first, so a zero capacity leaves an empty vector. Elements are
 /// 28 bytes each, so the end pointer is begin + capacity*28.
 /// </summary>
-internal static bool StringVectorBuy(std.cb* @this, uint _Capacity) { *(std.p**)((byte*)(@this) + 0xc) = *(std.p**)((byte*)(@this) + 0x10) = *(std.p**)((byte*)(@this) + 0x14) = null; if (_Capacity == 0) { return false; } if (StringVectorMaxSize(@this) < _Capacity) { StringVectorTooLong(); } else { *(std.p**)((byte*)(@this) + 0xc) = StringAllocatorAllocate((std.cd*)((byte*)(@this) + 0x8), _Capacity); *(std.p**)((byte*)(@this) + 0x10) = *(std.p**)((byte*)(@this) + 0xc); *(std.p**)((byte*)(@this) + 0x14) = (std.p*)((byte*)(*(std.p**)((byte*)(@this) + 0xc)) + _Capacity * 28); } return true; }
+internal static bool StringVectorBuy(std.cb* @this, uint _Capacity) { *(std.basic_string**)((byte*)(@this) + 0xc) = *(std.basic_string**)((byte*)(@this) + 0x10) = *(std.basic_string**)((byte*)(@this) + 0x14) = null; if (_Capacity == 0) { return false; } if (StringVectorMaxSize(@this) < _Capacity) { StringVectorTooLong(); } else { *(std.basic_string**)((byte*)(@this) + 0xc) = StringAllocatorAllocate((std.cd*)((byte*)(@this) + 0x8), _Capacity); *(std.basic_string**)((byte*)(@this) + 0x10) = *(std.basic_string**)((byte*)(@this) + 0xc); *(std.basic_string**)((byte*)(@this) + 0x14) = (std.basic_string*)((byte*)(*(std.basic_string**)((byte*)(@this) + 0xc)) + _Capacity * 28); } return true; }
 
 /// <summary>
 /// The capacity is recovered as (end - begin)/28. The elements are destroyed before the block is
 /// freed, and all three pointers are then cleared so that a second tidy does nothing.
 /// </summary>
-internal static void StringVectorTidy(std.cb* @this) { if (*(std.p**)((byte*)(@this) + 0xc) != null) { StringVectorDestroyRange(@this, *(std.p**)((byte*)(@this) + 0xc), *(std.p**)((byte*)(@this) + 0x10)); StringAllocatorDeallocate((std.cd*)((byte*)(@this) + 0x8), *(std.p**)((byte*)(@this) + 0xc), (uint)(((byte*)(*(std.p**)((byte*)(@this) + 0x14)) - (byte*)(*(std.p**)((byte*)(@this) + 0xc))) / 28)); } *(std.p**)((byte*)(@this) + 0xc) = *(std.p**)((byte*)(@this) + 0x10) = *(std.p**)((byte*)(@this) + 0x14) = null; return; }
+internal static void StringVectorTidy(std.cb* @this) { if (*(std.basic_string**)((byte*)(@this) + 0xc) != null) { StringVectorDestroyRange(@this, *(std.basic_string**)((byte*)(@this) + 0xc), *(std.basic_string**)((byte*)(@this) + 0x10)); StringAllocatorDeallocate((std.cd*)((byte*)(@this) + 0x8), *(std.basic_string**)((byte*)(@this) + 0xc), (uint)(((byte*)(*(std.basic_string**)((byte*)(@this) + 0x14)) - (byte*)(*(std.basic_string**)((byte*)(@this) + 0xc))) / 28)); } *(std.basic_string**)((byte*)(@this) + 0xc) = *(std.basic_string**)((byte*)(@this) + 0x10) = *(std.basic_string**)((byte*)(@this) + 0x14) = null; return; }
 
 internal static std.cd* StringAllocatorSelf(std.cd* _Al) { return _Al; }
 
@@ -456,11 +456,11 @@ internal static std.cf* AlarmAllocatorSelf(std.cf* _Al) { return _Al; }
 
 internal static uint StringVectorMaxSize(std.cb* @this) { return StringAllocatorMaxSize((std.cd*)((byte*)(@this) + 0x8)); }
 
-internal static void StringVectorDestroyRange(std.cb* @this, std.p* _First, std.p* _Last) { DestroyStringRange(_First, _Last, (std.cd*)((byte*)(@this) + 0x8)); return; }
+internal static void StringVectorDestroyRange(std.cb* @this, std.basic_string* _First, std.basic_string* _Last) { DestroyStringRange(_First, _Last, (std.cd*)((byte*)(@this) + 0x8)); return; }
 
-internal static void StringAllocatorDeallocate(std.cd* @this, std.p* _Ptr, uint count) { delete((void*)(_Ptr)); return; }
+internal static void StringAllocatorDeallocate(std.cd* @this, std.basic_string* _Ptr, uint count) { delete((void*)(_Ptr)); return; }
 
-internal static std.p* StringAllocatorAllocate(std.cd* @this, uint _Count) { return AllocateStrings(_Count, null); }
+internal static std.basic_string* StringAllocatorAllocate(std.cd* @this, uint _Count) { return AllocateStrings(_Count, null); }
 
 internal static void AuxAllocatorDeallocate(std.cl* @this, std._Aux_cont* _Ptr, uint count) { delete((void*)(_Ptr)); return; }
 
@@ -472,7 +472,7 @@ internal static void AlarmAllocatorDeallocate(std.cf* @this, xmlAlarmTag* _Ptr, 
 
 internal static xmlAlarmTag* AlarmAllocatorAllocate(std.cf* @this, uint _Count) { return AllocateAlarms(_Count, null); }
 
-internal static std.ch* StringIteratorInit(std.ch* @this, std.p* _Ptr, std._Container_base_aux* _Pvector) { StringConstIteratorInit((std.bz*)(@this), _Ptr, _Pvector); return @this; }
+internal static std.ch* StringIteratorInit(std.ch* @this, std.basic_string* _Ptr, std._Container_base_aux* _Pvector) { StringConstIteratorInit((std.bz*)(@this), _Ptr, _Pvector); return @this; }
 
 internal static bool StringIteratorNotEqual(std.bz* @this, std.bz* _Right) { return !StringConstIteratorEqual(@this, _Right); }
 
@@ -496,13 +496,13 @@ internal static uint AlarmAllocatorMaxSize(std.cf* @this) { uint __ret = 1073741
 /// The pointer must lie between the vector's begin and last, inclusive, or the invalid-parameter
 /// handler runs before the iterator adopts the container.
 /// </summary>
-internal static std.bz* StringConstIteratorInit(std.bz* @this, std.p* _Ptr, std._Container_base_aux* _Pvector) { StringRanitInit((std.cm*)(@this)); if (_Pvector == null || *(std.p**)((byte*)(_Pvector) + 0xc) > _Ptr || _Ptr > *(std.p**)((byte*)(_Pvector) + 0x10)) { _invalid_parameter_noinfo(); } IteratorAdopt((std._Iterator_base_aux*)(@this), _Pvector); *(std.p**)((byte*)(@this) + 0x4) = _Ptr; return @this; }
+internal static std.bz* StringConstIteratorInit(std.bz* @this, std.basic_string* _Ptr, std._Container_base_aux* _Pvector) { StringRanitInit((std.cm*)(@this)); if (_Pvector == null || *(std.basic_string**)((byte*)(_Pvector) + 0xc) > _Ptr || _Ptr > *(std.basic_string**)((byte*)(_Pvector) + 0x10)) { _invalid_parameter_noinfo(); } IteratorAdopt((std._Iterator_base_aux*)(@this), _Pvector); *(std.basic_string**)((byte*)(@this) + 0x4) = _Ptr; return @this; }
 
 /// <summary>
 /// Iterators that have no container, or that belong to different containers, are rejected before
 /// their positions are compared.
 /// </summary>
-internal static bool StringConstIteratorEqual(std.bz* @this, std.bz* _Right) { if (IteratorHasContainer((std._Iterator_base_aux*)(@this)) == false || IteratorSameContainer((std._Iterator_base_aux*)(@this), (std._Iterator_base_aux*)(_Right)) == false) { _invalid_parameter_noinfo(); } return *(std.p**)((byte*)(@this) + 0x4) == *(std.p**)((byte*)(_Right) + 0x4); }
+internal static bool StringConstIteratorEqual(std.bz* @this, std.bz* _Right) { if (IteratorHasContainer((std._Iterator_base_aux*)(@this)) == false || IteratorSameContainer((std._Iterator_base_aux*)(@this), (std._Iterator_base_aux*)(_Right)) == false) { _invalid_parameter_noinfo(); } return *(std.basic_string**)((byte*)(@this) + 0x4) == *(std.basic_string**)((byte*)(_Right) + 0x4); }
 
 internal static std.ca* AlarmConstIteratorInit(std.ca* @this, xmlAlarmTag* _Ptr, std._Container_base_aux* _Pvector) { AlarmRanitInit((std.cn*)(@this)); if (_Pvector == null || *(xmlAlarmTag**)((byte*)(_Pvector) + 0xc) > _Ptr || _Ptr > *(xmlAlarmTag**)((byte*)(_Pvector) + 0x10)) { _invalid_parameter_noinfo(); } IteratorAdopt((std._Iterator_base_aux*)(@this), _Pvector); *(xmlAlarmTag**)((byte*)(@this) + 0x4) = _Ptr; return @this; }
 
@@ -520,11 +520,11 @@ internal static std.cl* AuxAllocatorFromString(std.cl* @this, std.cd* other) { r
 
 internal static std.cl* AuxAllocatorFromAlarm(std.cl* @this, std.cf* other) { return @this; }
 
-internal static std.p* CheckedBaseString(std.p** _It) { return CheckedBaseString(_It, default(std._Unchanged_checked_iterator_base_type_tag)); }
+internal static std.basic_string* CheckedBaseString(std.basic_string** _It) { return CheckedBaseString(_It, default(std._Unchanged_checked_iterator_base_type_tag)); }
 
-internal static std.random_access_iterator_tag* StringIteratorCategory(std.random_access_iterator_tag* tag, std.p** first, std.p** last) { return tag; }
+internal static std.random_access_iterator_tag* StringIteratorCategory(std.random_access_iterator_tag* tag, std.basic_string** first, std.basic_string** last) { return tag; }
 
-internal static std._Nonscalar_ptr_iterator_tag StringPtrCategory(std.p** first, std.p** last) { return default(std._Nonscalar_ptr_iterator_tag); }
+internal static std._Nonscalar_ptr_iterator_tag StringPtrCategory(std.basic_string** first, std.basic_string** last) { return default(std._Nonscalar_ptr_iterator_tag); }
 
 internal static xmlAlarmTag* CheckedBaseAlarm(xmlAlarmTag** _It) { return CheckedBaseAlarm(_It, default(std._Unchanged_checked_iterator_base_type_tag)); }
 
@@ -532,23 +532,23 @@ internal static std.random_access_iterator_tag* AlarmIteratorCategory(std.random
 
 internal static std._Nonscalar_ptr_iterator_tag AlarmPtrCategory(xmlAlarmTag** first, xmlAlarmTag** last) { return default(std._Nonscalar_ptr_iterator_tag); }
 
-internal static void DestroyStringRange(std.p* _First, std.p* _Last, std.cd* _Al, std._Nonscalar_ptr_iterator_tag tag) { while (_First != _Last) { StringAllocatorDestroy(_Al, _First); _First = (std.p*)((byte*)(_First) + 28); } }
+internal static void DestroyStringRange(std.basic_string* _First, std.basic_string* _Last, std.cd* _Al, std._Nonscalar_ptr_iterator_tag tag) { while (_First != _Last) { StringAllocatorDestroy(_Al, _First); _First = (std.basic_string*)((byte*)(_First) + 28); } }
 
 internal static void DestroyAlarmRange(xmlAlarmTag* _First, xmlAlarmTag* _Last, std.cf* _Al, std._Nonscalar_ptr_iterator_tag tag) { while (_First != _Last) { AlarmAllocatorDestroy(_Al, _First); _First = (xmlAlarmTag*)((byte*)(_First) + 40); } }
 
-internal static void StringAllocatorDestroy(std.cd* @this, std.p* _Ptr) { DestroyStringElement(_Ptr); return; }
+internal static void StringAllocatorDestroy(std.cd* @this, std.basic_string* _Ptr) { DestroyStringElement(_Ptr); return; }
 
 internal static void AlarmAllocatorDestroy(std.cf* @this, xmlAlarmTag* _Ptr) { DestroyAlarmElement(_Ptr); return; }
 
-internal static std.p* CheckedBaseString(std.p** _It, std._Unchanged_checked_iterator_base_type_tag tag) { return *_It; }
+internal static std.basic_string* CheckedBaseString(std.basic_string** _It, std._Unchanged_checked_iterator_base_type_tag tag) { return *_It; }
 
-internal static std.p* UninitializedCopyStrings(std.p* _First, std.p* _Last, std.p* _Dest, std.forward_iterator_tag categoryTag, std._Nonscalar_ptr_iterator_tag ptrTag, std._Range_checked_iterator_tag checkedTag) { while (_First != _Last) { StringCopy(_Dest, _First); _Dest = (std.p*)((byte*)(_Dest) + 28); _First = (std.p*)((byte*)(_First) + 28); } return _Dest; }
+internal static std.basic_string* UninitializedCopyStrings(std.basic_string* _First, std.basic_string* _Last, std.basic_string* _Dest, std.forward_iterator_tag categoryTag, std._Nonscalar_ptr_iterator_tag ptrTag, std._Range_checked_iterator_tag checkedTag) { while (_First != _Last) { StringCopy(_Dest, _First); _Dest = (std.basic_string*)((byte*)(_Dest) + 28); _First = (std.basic_string*)((byte*)(_First) + 28); } return _Dest; }
 
 internal static xmlAlarmTag* CheckedBaseAlarm(xmlAlarmTag** _It, std._Unchanged_checked_iterator_base_type_tag tag) { return *_It; }
 
 internal static xmlAlarmTag* UninitializedCopyAlarms(xmlAlarmTag* _First, xmlAlarmTag* _Last, xmlAlarmTag* _Dest, std.forward_iterator_tag categoryTag, std._Nonscalar_ptr_iterator_tag ptrTag, std._Range_checked_iterator_tag checkedTag) { while (_First != _Last) { CopyAlarmTag(_Dest, _First); _Dest = (xmlAlarmTag*)((byte*)(_Dest) + 40); _First = (xmlAlarmTag*)((byte*)(_First) + 40); } return _Dest; }
 
-internal static void DestroyStringElement(std.p* _Ptr) { StringDeletingDestructor(_Ptr, 0); return; }
+internal static void DestroyStringElement(std.basic_string* _Ptr) { StringDeletingDestructor(_Ptr, 0); return; }
 
 internal static void DestroyAlarmElement(xmlAlarmTag* _Ptr) { AlarmDeletingDestructor(_Ptr, 0); return; }
 
@@ -556,11 +556,11 @@ internal static void DestroyAlarmElement(xmlAlarmTag* _Ptr) { AlarmDeletingDestr
 /// Three 32-bit fields are copied bitwise, and the string at offset 12 is copy-constructed so that
 /// the two tags do not share a buffer.
 /// </summary>
-internal static xmlAlarmTag* CopyAlarmTag(xmlAlarmTag* @this, xmlAlarmTag* s) { *(uint32_t*)(@this) = *(uint32_t*)(s); *(uint32_t*)((byte*)(@this) + 0x4) = *(uint32_t*)((byte*)(s) + 0x4); *(uint32_t*)((byte*)(@this) + 0x8) = *(uint32_t*)((byte*)(s) + 0x8); StringCopy((std.p*)((byte*)(@this) + 0xc), (std.p*)((byte*)(s) + 0xc)); return @this; }
+internal static xmlAlarmTag* CopyAlarmTag(xmlAlarmTag* @this, xmlAlarmTag* s) { *(uint32_t*)(@this) = *(uint32_t*)(s); *(uint32_t*)((byte*)(@this) + 0x4) = *(uint32_t*)((byte*)(s) + 0x4); *(uint32_t*)((byte*)(@this) + 0x8) = *(uint32_t*)((byte*)(s) + 0x8); StringCopy((std.basic_string*)((byte*)(@this) + 0xc), (std.basic_string*)((byte*)(s) + 0xc)); return @this; }
 
 internal static void* AlarmDeletingDestructor(xmlAlarmTag* @this, uint _Addr) { AlarmDestructor(@this); if ((_Addr & 1) != 0) { delete((void*)(@this)); } return @this; }
 
-internal static void AlarmDestructor(xmlAlarmTag* @this) { StringDestroy((std.p*)((byte*)(@this) + 0xc)); return; }
+internal static void AlarmDestructor(xmlAlarmTag* @this) { StringDestroy((std.basic_string*)((byte*)(@this) + 0xc)); return; }
 
 internal static int abs(int _X) { return global::System.Math.Abs(_X); }
 

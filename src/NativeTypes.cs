@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace std
 {
-    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct p { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct basic_string { }
     [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct exception { }
     [StructLayout(LayoutKind.Sequential, Size = 40)] internal struct logic_error { }
 
@@ -71,7 +71,7 @@ internal unsafe struct TORREVIK_Diag_t
 internal unsafe struct diagThreadMsg_t
 {
     public int type;
-    public std.p* text;
+    public std.basic_string* text;
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 40)] internal struct xmlAlarmTag { }

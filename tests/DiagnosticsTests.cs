@@ -117,11 +117,11 @@ public unsafe class DiagnosticsTests
         ip[2 * 98 + 5] = 7;
         var str = stackalloc byte[28];
         fixed (byte* chars = Encoding.ASCII.GetBytes("following error on the X axis\0"))
-            Module1.StringInit((std.p*)str, (sbyte*)chars);
+            Module1.StringInit((std.basic_string*)str, (sbyte*)chars);
 
-        var alarm = Report(x => Module1.WriteAlarm(null, x, (std.p*)str));
-        var log = Report(x => Module1.WriteLog(null, x, (std.p*)str));
-        Module1.StringDestroy((std.p*)str);
+        var alarm = Report(x => Module1.WriteAlarm(null, x, (std.basic_string*)str));
+        var log = Report(x => Module1.WriteLog(null, x, (std.basic_string*)str));
+        Module1.StringDestroy((std.basic_string*)str);
 
         Assert.Equal("9", alarm.ReadString("ALARM/FLAGS"));
         Assert.Equal("4", alarm.ReadString("ALARM/ALARMSTATE"));

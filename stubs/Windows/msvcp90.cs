@@ -6,7 +6,7 @@ internal static unsafe class msvcp90
 {
     private const int BufSize = 16;
 
-    public static std.p* StringInit(std.p* str, sbyte* text)
+    public static std.basic_string* StringInit(std.basic_string* str, sbyte* text)
     {
         uint length = 0;
         while (text[length] != 0) length++;
@@ -20,7 +20,7 @@ internal static unsafe class msvcp90
         return str;
     }
 
-    public static void StringDestroy(std.p* str)
+    public static void StringDestroy(std.basic_string* str)
     {
         if (*(uint*)((byte*)str + 24) >= BufSize) msvcr90.delete(*(void**)((byte*)str + 4));
         *(uint*)((byte*)str + 20) = 0;
@@ -28,5 +28,5 @@ internal static unsafe class msvcp90
         *((byte*)str + 4) = 0;
     }
 
-    public static sbyte* StringCStr(std.p* str) { var bx = (byte*)str + 4; return *(uint*)((byte*)str + 24) < BufSize ? (sbyte*)bx : *(sbyte**)bx; }
+    public static sbyte* StringCStr(std.basic_string* str) { var bx = (byte*)str + 4; return *(uint*)((byte*)str + 24) < BufSize ? (sbyte*)bx : *(sbyte**)bx; }
 }
