@@ -67,7 +67,7 @@ namespace TORREVIK_IP_P_plugin
 		{
 			var msg = (diagThreadMsg_t*)Module1.@new((uint)sizeof(diagThreadMsg_t));
 			msg->type = type;
-			msg->text = (std.basic_string*)Module1.@new(28);
+			msg->text = (std.basic_string*)Module1.@new((uint)sizeof(std.basic_string));
 			var chars = Marshal.StringToHGlobalAnsi(text);
 			Module1.StringInit(msg->text, (sbyte*)chars);
 			Marshal.FreeHGlobal(chars);
